@@ -11,6 +11,7 @@ public class Bike_Air_Controls : MonoBehaviour {
 
 	Bike_Device_Controller right;
 	Bike_Device_Controller left;
+	In_Air_Controls theIAC;
 
 	public float flightForce = 0f;
 
@@ -20,9 +21,23 @@ public class Bike_Air_Controls : MonoBehaviour {
 	void Start () {
 		thisBC = GetComponent<RCC_CarControllerV3>();
 		thisRB = GetComponent<Rigidbody>();
+		theIAC = GetComponent<In_Air_Controls>();
+
+		// The scene's two touch controllers, told apart by direction: 1 is right, -1 left.
+		foreach (Bike_Device_Controller bdc in FindObjectsOfType<Bike_Device_Controller>()) {
+			if (bdc.direction == 1) {
+				right = bdc;
+			} else {
+				left = bdc;
+			}
+		}
 	}
 	
 	void FixedUpdate () {
+		// In the air the touch controllers turn the bike about its side axis.
+		if (!theIAC.grounded) {
+			thisRB.AddTorque (transform.right * (right.input + left.input) * flightForce);
+		}
 	}
 
 

@@ -6,6 +6,9 @@ public partial class Bike_Checkpoints : MonoBehaviour
     [Tooltip("If enabled , then when resetting of player is done , the checkpoint's position and rotations are used, instead of player's")]
     public bool useCheckpointPositionRotation;
 
+    Vector3 lastSecureLocation;
+    Vector3 lastSecureRotation;
+
     void Start()
     {
         // Until a checkpoint is hit, respawning returns the bike to the level start taken from

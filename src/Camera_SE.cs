@@ -45,7 +45,32 @@ public class Camera_SE : MonoBehaviour
       {
          return;
       }
+
+      // Reversing (negative gas) takes the reverse framing; going forward, the slow framing at a
+      // standstill gives way to the permanent one at top speed.
+      if(theBike.gasInput < 0)
+      {
+         EaseTo(reverseValues, Time.deltaTime * smoothSpeed);
+      }
+      else
+      {
+         float speedPart = Mathf.Clamp01(theBike.speed / topBikeSpeed);
+         bcVars byspeed = new bcVars();
+         byspeed.distance = Mathf.Lerp(slowValues.distance, permanentValues.distance, speedPart);
+         byspeed.height = Mathf.Lerp(slowValues.height, permanentValues.height, speedPart);
+         byspeed.Angle = Mathf.Lerp(slowValues.Angle, permanentValues.Angle, speedPart);
+         byspeed.yAngle = Mathf.LerpAngle(slowValues.yAngle, permanentValues.yAngle, speedPart);
+         EaseTo(byspeed, Time.deltaTime * smoothSpeed);
+      }
 	}
+
+   public void EaseTo(bcVars values, float t)
+   {
+      thisBC.TPSDistance = Mathf.Lerp(thisBC.TPSDistance, values.distance, t);
+      thisBC.TPSHeight = Mathf.Lerp(thisBC.TPSHeight, values.height, t);
+      thisBC.TPSTiltAngle = Mathf.Lerp(thisBC.TPSTiltAngle, values.Angle, t);
+      thisBC.TPSYawAngle = Mathf.LerpAngle(thisBC.TPSYawAngle, values.yAngle, t);
+   }
 
    public bool finishEffect;
 }

@@ -4,6 +4,8 @@ public partial class Checkpoint_Resetter : MonoBehaviour
 {
     public bool playerInRace;
     public bool seperateCollider;
+    public Vector3 lastPosition;
+    public Vector3 lastEulers;
 
     // Update is called once per frame
     void Update()

@@ -15,6 +15,8 @@ public partial class Complete_Level : MonoBehaviour
    public int lives;
    RCC_CarControllerV3 thisBC;
    bool tempCrashed;
+   Vector3 initPos;
+   Vector3 initRot;
 	// Use this for initialization
 	void Start ()
 	{
@@ -55,7 +57,7 @@ public partial class Complete_Level : MonoBehaviour
    {
       if (lives <= 0 )
       {
-         FailRaceAfter(2);
+         StartCoroutine(FailRaceAfter(2));
       }
 	}
 
@@ -198,6 +200,11 @@ public partial class Complete_Level : MonoBehaviour
       foreach (GameObject n in currentLevel.allNitros)
       {
          n.SetActive(true);
+      }
+      // The level's obstacles are put back where they started.
+      foreach (Custom_Trigger ct in currentLevel.GetComponentsInChildren<Custom_Trigger>())
+      {
+         ct.ReinitializeObstacle();
       }
 
       // The bike is switched off and on around the teleport, which re-runs its OnEnable handlers

@@ -24,6 +24,13 @@ public partial class Custom_Trigger : MonoBehaviour
 
    public Volcano_Rock VolcanoRock;
 
+   Vector3 startPos;
+   Vector3 startRot;
+   Vector3 rsStartPos;
+   Vector3 vrStartPos;
+   Vector3[] origPoss;
+   Vector3[] origRots;
+
    /// <summary>
    /// Start poses are captured each time the trigger is enabled, so ReinitializeObstacle restores
    /// to these.

@@ -46,6 +46,8 @@ public partial class Fenlano_Camera : MonoBehaviour {
     [Header("For Driver Camera")]
 
     public Transform driverCam;
+    public Vector3 camPosOffset;
+    Vector3 initPos;
 
     float camOffsetOnTurns;
 

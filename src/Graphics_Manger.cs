@@ -21,6 +21,8 @@ public class Graphics_Manger : MonoBehaviour
 	bool atLowSettings = false;
 	public float startTimer = 5;
 	public GameObject FPS_WarningWindow;
+	[Tooltip("Below this frame rate on high graphics, the player is asked to go low")]
+	public float lowFPS = 25;
 	float timer;
 	bool dontShowPromptAgain = false;
 	//*******************
@@ -31,11 +33,38 @@ public class Graphics_Manger : MonoBehaviour
 		theILDS = FindObjectOfType<ILDS>();
 		FPS_WarningWindow.SetActive(false);
 		theRM = GetComponent<Race_Manager>();
+		ReInitializeFPS_Timer();
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
+		// Shows the objects of the menu's graphics choice whenever they are not applied yet.
+		if (!graphicsUpdatedOnce)
+		{
+			atLowSettings = theILDS.settings.graphicSettings == ILDS.gameSettings.typeOfGraphicSettings.Low;
+			foreach (GameObject g in highGraphicsObjs)
+			{
+				g.SetActive(!atLowSettings);
+			}
+			foreach (GameObject g in lowGraphicsObjs)
+			{
+				g.SetActive(atLowSettings);
+			}
+			graphicsUpdatedOnce = true;
+		}
+
+		// Frame time smoothed over about ten frames.
+		deltaTime += (Time.unscaledDeltaTime - deltaTime) * 0.1f;
+
+		if (timer > 0)
+		{
+			timer -= Time.deltaTime;
+		}
+		else
+		{
+			FPS_Graphics_Switch();
+		}
 	}
 
 	public void UpdateGraphics()
@@ -46,14 +75,24 @@ public class Graphics_Manger : MonoBehaviour
 
 	void FPS_Graphics_Switch()
 	{
+		float fps = 1.0f / deltaTime;
+		if (fps < lowFPS && !atLowSettings && !dontShowPromptAgain)
+		{
+			FPS_WarningWindow.SetActive(true);
+		}
 	}
 
 	public void HideFPS_Window()
 	{
+		FPS_WarningWindow.SetActive(false);
+		dontShowPromptAgain = true;
 	}
 
 	public void ConfirmLowSettings()
 	{
+		theILDS.ApplyGraphicSettings(1);
+		UpdateGraphics();
+		FPS_WarningWindow.SetActive(false);
 	}
 
 	public void ReInitializeFPS_Timer()

@@ -53,8 +53,18 @@ public class ILDS : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// 0 is high and 1 is low, the reverse of the enum's order.
+	/// </summary>
 	public void ApplyGraphicSettings(int i)
 	{
-		Debug.Log("Did'nt applied graphic setttings");
+		if (i == 0)
+		{
+			settings.graphicSettings = gameSettings.typeOfGraphicSettings.High;
+		}
+		else
+		{
+			settings.graphicSettings = gameSettings.typeOfGraphicSettings.Low;
+		}
 	}
 }

@@ -56,6 +56,9 @@ public class LT_Manager : MonoBehaviour
 
     void HandleConfigurationSettings(string settings, bool isBaseline, string segmentName)
     {
+        Settings = JsonUtility.FromJson<TunableSettings>(settings);
+        QualitySettings.SetQualityLevel(Settings.qualityLevel);
+        qualityText.text = "Quality " + Settings.qualityLevel + " (" + segmentName + ")";
     }
 	
 	void OnDisable()

@@ -151,6 +151,7 @@ public class Menu_Button_Manager : MonoBehaviour
         }
 
         theIDLS = FindObjectOfType<ILDS>();
+        theIDLS.shownSplashOnce = true;
         // The stored value is 1 for low and 0 for high, so a missing key defaults to high
         // graphics.
         if (PlayerPrefs.GetInt(grahicsPP) >= 1)
@@ -412,6 +413,7 @@ public class Menu_Button_Manager : MonoBehaviour
 
     public void ChangeGraphics()
     {
+        SetGraphicsQuality();
     }
 
     public void SetGraphicsQuality()

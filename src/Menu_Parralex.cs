@@ -24,6 +24,12 @@ public partial class Menu_Parralex : MonoBehaviour
 
     public Transform mainCamera;
 
+    Vector3 initFLPos;
+    Vector3 initMLPos;
+    Vector3 initLLPos;
+    Vector3 initUIPos;
+    Vector3 initCamRot;
+
     // Use this for initialization
     void Start () 
 	{

@@ -3,6 +3,8 @@ using DG.Tweening;
 
 public partial class Nitro_Script : MonoBehaviour 
 {
+    Vector3 initPos;
+
     void OnTriggerEnter(Collider col)
     {
         // Only RCC vehicles collect the pickup; it then hides itself and does not come back.

@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class RearLookAt : MonoBehaviour
 {
     public Transform target;
+    public Vector3 position;
     void Update()
     {
         // Both local positions are compared, so the camera and target should share a parent.

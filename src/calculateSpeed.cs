@@ -17,6 +17,23 @@ public class calculateSpeed : MonoBehaviour
    {
       if(col.tag =="Player")
       {
+         followCam theFC = followCam.GetComponent<followCam>();
+         if(hooking)
+         {
+            // Only a bike that arrives fast enough is filmed.
+            if(col.GetComponent<RCC_CarControllerV3>().speed >= minReachSpeed)
+            {
+               followCam.gameObject.SetActive(true);
+               theFC.cameraBeingDisplayed = true;
+               theFC.allowZoom = true;
+            }
+         }
+         else
+         {
+            theFC.cameraBeingDisplayed = false;
+            theFC.ResetZoom();
+            followCam.gameObject.SetActive(false);
+         }
       }
    }
 }

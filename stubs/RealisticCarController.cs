@@ -1,0 +1,61 @@
+// Stand-in for the Realistic Car Controller package: the vehicle's inputs, gear, top speed and
+// wheels as the game reads and sets them, with its speed taken from its Rigidbody. It drives
+// nothing: there is no physics simulation here.
+using UnityEngine;
+
+public class RCC_CarControllerV3 : MonoBehaviour
+{
+    public bool canControl = true;
+    public float gasInput;
+    public float brakeInput;
+    public float steerInput;
+    public float handbrakeInput;
+    public float boostInput;
+    public bool driftingNow;
+    public int currentGear;
+    public float maxspeed = 220f;
+    public bool useNOS;
+
+    public RCC_WheelCollider FrontLeftWheelCollider;
+    public RCC_WheelCollider FrontRightWheelCollider;
+    public RCC_WheelCollider RearLeftWheelCollider;
+    public RCC_WheelCollider RearRightWheelCollider;
+
+    public Rigidbody rb { get { return GetComponent<Rigidbody>(); } }
+
+    // km/h
+    public float speed { get { return rb.velocity.magnitude * 3.6f; } }
+
+    public void SetCanControl(bool state)
+    {
+        canControl = state;
+    }
+}
+
+public class RCC_WheelCollider : MonoBehaviour
+{
+    public WheelCollider wheelCollider;
+}
+
+// The chase camera's framing values; it places no view, there being no renderer.
+public class RCC_Camera : MonoBehaviour
+{
+    public GameObject playerCar;
+    public float TPSDistance = 6f;
+    public float TPSHeight = 2f;
+    public float TPSTiltAngle = 15f;
+    public float TPSYawAngle;
+    public float TPSPitchAngle = 7f;
+    public float maxDist = 10f;
+    public float maxhight = 5f;
+
+    public void SetTarget(GameObject player)
+    {
+        playerCar = player;
+    }
+}
+
+public class RCC_SceneManager : MonoBehaviour
+{
+    public RCC_CarControllerV3 activePlayerVehicle;
+}
