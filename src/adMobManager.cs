@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
+using GoogleMobileAds.Api;
 
 public class adMobManager : MonoBehaviour
 {
@@ -22,6 +23,9 @@ public class adMobManager : MonoBehaviour
     [Tooltip("Assign the Android IDs here")]
     public string interAndroidIDGameExit;
     public GameObject concentPromptObj;
+    public InterstitialAd interstitialPlay;
+    public InterstitialAd interstitialLevels;
+    public InterstitialAd interstitialExit;
     int value;
     string consent;
 
@@ -85,40 +89,80 @@ public class adMobManager : MonoBehaviour
 
     private void RequestPlayInterStital()
     {
+        interstitialPlay = new InterstitialAd(interAndroidIDPlay);
+        interstitialPlay.OnAdClosed += HandleOnAdClosedPlay;
+        interstitialPlay.LoadAd(new AdRequest.Builder().AddExtra("npa", consent).Build());
     }
     private void RequestExitInterStital()
     {
+        interstitialExit = new InterstitialAd(interAndroidIDGameExit);
+        interstitialExit.OnAdClosed += HandleOnAdClosedExit;
+        interstitialExit.LoadAd(new AdRequest.Builder().AddExtra("npa", consent).Build());
     }
     private void RequestLevelsInterStital()
     {
+        interstitialLevels = new InterstitialAd(interAndroidIDGameFinish);
+        interstitialLevels.OnAdClosed += HandleOnAdClosedLevels;
+        interstitialLevels.LoadAd(new AdRequest.Builder().AddExtra("npa", consent).Build());
     }
 
 	
 	public void ShowInterAdPlay()
 	{
+        if (adsAllowed && interstitialPlay.IsLoaded())
+        {
+            interstitialPlay.Show();
+        }
     }
 
 
 	public void ShowInterAdExit()
 	{
+        if (adsAllowed && interstitialExit.IsLoaded())
+        {
+            interstitialExit.Show();
+        }
     }
 	
 	public void ShowInterAdLevelCompletion()
 	{
+        if (adsAllowed && interstitialLevels.IsLoaded())
+        {
+            interstitialLevels.Show();
+        }
     }
     void OnApplicationQuit()
     {
+        // With ADS_OFF nothing was requested, so there may be nothing to destroy.
+        if (interstitialPlay != null)
+        {
+            interstitialPlay.Destroy();
+        }
+        if (interstitialLevels != null)
+        {
+            interstitialLevels.Destroy();
+        }
+        if (interstitialExit != null)
+        {
+            interstitialExit.Destroy();
+        }
     }
 
     //MyAdsFunctions
     public void HandleOnAdClosedPlay(object sender, EventArgs args)
     {
+        interstitialPlay.Destroy();
+        RequestPlayInterStital();
     }
     public void HandleOnAdClosedLevels(object sender, EventArgs args)
     {
+        interstitialLevels.Destroy();
+        RequestLevelsInterStital();
     }
     public void HandleOnAdClosedExit(object sender, EventArgs args)
     {
+        interstitialExit.Destroy();
+        RequestExitInterStital();
     }
 
     public void SetAdsOnOff()
