@@ -53,11 +53,88 @@ public class AI_Movement : MonoBehaviour {
     #region Standard Unity Functions
     void Start () 
 	{
+		myBC = GetComponent<RCC_CarControllerV3>();
+		abs = FindObjectOfType<AI_Bike_Settings>();
+
+		// Skill 1..3 picks the difficulty entry: its wait time, node follow distance and top speed.
+		AI_Bike_Settings.difficultyVariables difficulty = abs.difficultyLevels[Skill - 1];
+		waitTime = difficulty.waitTime;
+		nodeFollowDistance = difficulty.nodeFollowDistance;
+		myBC.maxspeed *= difficulty.maxSpeedMultiplier;
+		originalBikeMaxSpeed = myBC.maxspeed;
+		maxAllowedSpeed = originalBikeMaxSpeed;
+
+		currentIndex = startIndex;
+		curTarget = myPath.nodes[currentIndex];
+		timer = waitTime;
     }
 	
 	// Update is called once per frame
 	void Update () 
 	{
+		if (!startRacing || completedRace)
+		{
+			return;
+		}
+
+		// ReInitializeAI and ResetPosition move only currentIndex, so the target follows it.
+		curTarget = myPath.nodes[currentIndex];
+
+		// Within nodeFollowDistance of its target the AI heads for the next node, slowed down or
+		// boosted for breakTime if the node it reached says so.
+		if (Vector3.Distance(transform.position, curTarget.position) <= nodeFollowDistance)
+		{
+			Node_Speed_Info speedInfo = curTarget.GetComponent<Node_Speed_Info>();
+			if (speedInfo != null)
+			{
+				if (speedInfo.operation == Node_Speed_Info.typeOfSpeed.Decrease && useSpeedDown)
+				{
+					forcedDecrease = true;
+					StartCoroutine(RemoveNodeDecreaseEffect(speedInfo.breakTime));
+				}
+				else if (speedInfo.operation == Node_Speed_Info.typeOfSpeed.Increase && useSpeedUp)
+				{
+					forcedIncrease = true;
+					StartCoroutine(RemoveNodeIncreaseEffect(speedInfo.breakTime));
+				}
+			}
+
+			if (enablePositionLogging)
+			{
+				Debug.Log(name + " reached node " + currentIndex + " at " + transform.position);
+			}
+
+			currentIndex++;
+			timer = waitTime;
+
+			// Past the end node (when one is set) or the last node the race is over and the bike stops.
+			if (currentIndex >= myPath.nodes.Count || (endIndex > 0 && currentIndex > endIndex))
+			{
+				completedRace = true;
+				myBC.gasInput = 0f;
+				myBC.steerInput = 0f;
+				myBC.brakeInput = 1f;
+				return;
+			}
+
+			curTarget = myPath.nodes[currentIndex];
+		}
+
+		// The timer is refilled at each node, so running out means no headway for waitTime.
+		timer -= Time.deltaTime;
+		if (requireReseting() || Vector3.Distance(transform.position, curTarget.position) > maxLeavableDist || timer <= 0f)
+		{
+			ResetPosition();
+			curTarget = myPath.nodes[currentIndex];
+		}
+
+		// The target's angle off the bike's forward, -180..180 mapped to -1..1, scaled by turnMag.
+		Vector3 relative = transform.InverseTransformPoint(curTarget.position);
+		myBC.steerInput = Mathf.Clamp(Mathf.Atan2(relative.x, relative.z) * Mathf.Rad2Deg / 180f * turnMag, -1f, 1f);
+		myBC.gasInput = 1f;
+		myBC.brakeInput = 0f;
+
+		ManageSpeed();
 	}
 	#endregion
     #region AI Resetting
@@ -149,6 +226,44 @@ public class AI_Movement : MonoBehaviour {
 	//manage speed
 	private void ManageSpeed()
 	{
+		// The harder the steer, the lower the band of the original top speed allowed.
+		float steer = Mathf.Abs(myBC.steerInput);
+		if (steer < 0.2f)
+		{
+			maxAllowedSpeed = originalBikeMaxSpeed * abs.Steer_Less_2;
+		}
+		else if (steer < 0.4f)
+		{
+			maxAllowedSpeed = originalBikeMaxSpeed * abs.Steer_Less_4;
+		}
+		else if (steer < 0.6f)
+		{
+			maxAllowedSpeed = originalBikeMaxSpeed * abs.Steer_Less_6;
+		}
+		else if (steer < 0.8f)
+		{
+			maxAllowedSpeed = originalBikeMaxSpeed * abs.Steer_Less_8;
+		}
+		else if (steer < 1f)
+		{
+			maxAllowedSpeed = originalBikeMaxSpeed * abs.Steer_Less_10;
+		}
+		else
+		{
+			maxAllowedSpeed = originalBikeMaxSpeed * abs.Steer_More_10;
+		}
+
+		// A slow-down node halves the allowed top speed and a speed-up node raises it by half.
+		if (forcedDecrease)
+		{
+			maxAllowedSpeed *= 0.5f;
+		}
+		if (forcedIncrease)
+		{
+			maxAllowedSpeed *= 1.5f;
+		}
+
+		myBC.maxspeed = maxAllowedSpeed;
 	}
 
 

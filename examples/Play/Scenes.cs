@@ -435,7 +435,7 @@ public static class Scenes
             ai.myPath = path;
             ai.Skill = i;
             ai.fallDistance = 10;
-            ai.maxLeavableDist = 40;
+            ai.maxLeavableDist = 100;
             AI_Color_Picker color = bike.AddComponent<AI_Color_Picker>();
             color.randomizeColor = true;
             color.colMat = new Material { name = "AI_" + i };
