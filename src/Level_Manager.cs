@@ -439,7 +439,29 @@ public class Level_Manager : MonoBehaviour
         }
         else
         {
+            LoadCurrentMode();
+        }
+    }
 
+
+    
+
+    /// <summary>
+    /// Both prompt answers load the scene of the current mode, as ChooseLevel does without the prompt.
+    /// </summary>
+    public void Yes()
+    {
+        LoadCurrentMode();
+    }
+
+    public void No()
+    {
+        earnfreeObj.SetActive(false);
+        LoadCurrentMode();
+    }
+
+    void LoadCurrentMode()
+    {
         if (curMode == typesOfModes.Challenge)
         {
             GetComponent<Menu_Button_Manager>().LoadChallenge();
@@ -453,26 +475,6 @@ public class Level_Manager : MonoBehaviour
             GetComponent<Menu_Button_Manager>().LoadRacing();
         }
 
-        loadingObj.SetActive(true);
-        }
-    }
-
-
-    
-
-    /// <summary>
-    /// Both prompt answers load the Impossible scene regardless of curMode.
-    /// </summary>
-    public void Yes()
-    {
-        GetComponent<Menu_Button_Manager>().LoadImpossible();
-        loadingObj.SetActive(true);
-    }
-
-    public void No()
-    {
-        earnfreeObj.SetActive(false);
-        GetComponent<Menu_Button_Manager>().LoadImpossible();
         loadingObj.SetActive(true);
     }
 
