@@ -10,7 +10,8 @@ public class RCC_CarControllerV3 : MonoBehaviour
     public float brakeInput;
     public float steerInput;
     public float handbrakeInput;
-    public float boostInput;
+    // The engine torque multiplier: 1 without nitro, above 1 while boosting.
+    public float boostInput = 1f;
     public bool driftingNow;
     public int currentGear;
     public float maxspeed = 220f;

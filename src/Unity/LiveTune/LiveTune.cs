@@ -24,6 +24,15 @@ namespace Unity.LiveTune
         public static void Init(string version, bool usePersistentPath, object settings, Action<string, bool, string> callback, Endpoint endpoint)
         {
             Debug.Log("LiveTune " + LiveTuneMeta.version + " init for build " + version + " on " + endpoint);
+            // The service answers on a later frame, as its web request would: after every Start of
+            // the scene that asked.
+            GameObject request = new GameObject("LiveTune_Request");
+            UnityEngine.Object.DontDestroyOnLoad(request);
+            request.AddComponent<Request>().answer = () => Answer(settings, callback);
+        }
+
+        static void Answer(object settings, Action<string, bool, string> callback)
+        {
             if (!File.Exists(segmentsPath))
             {
                 callback(JsonUtility.ToJson(settings), true, "baseline");
@@ -48,6 +57,18 @@ namespace Unity.LiveTune
             if (current)
             {
                 current.End();
+            }
+        }
+
+        // Hands the segment's settings to the caller on its first frame.
+        class Request : MonoBehaviour
+        {
+            public Action answer;
+
+            void Start()
+            {
+                answer();
+                Destroy(gameObject);
             }
         }
 
