@@ -12,6 +12,7 @@ public class Bike_Air_Controls : MonoBehaviour {
 	Bike_Device_Controller right;
 	Bike_Device_Controller left;
 	In_Air_Controls theIAC;
+	Transform ownParent;
 
 	public float flightForce = 0f;
 
@@ -22,6 +23,7 @@ public class Bike_Air_Controls : MonoBehaviour {
 		thisBC = GetComponent<RCC_CarControllerV3>();
 		thisRB = GetComponent<Rigidbody>();
 		theIAC = GetComponent<In_Air_Controls>();
+		ownParent = transform.parent;
 
 		// The scene's two touch controllers, told apart by direction: 1 is right, -1 left.
 		foreach (Bike_Device_Controller bdc in FindObjectsOfType<Bike_Device_Controller>()) {
@@ -60,7 +62,7 @@ public class Bike_Air_Controls : MonoBehaviour {
 
 	void OnTriggerExit(Collider col){
 		if (col.tag == "FW_Col") {
-			transform.parent = null;
+			transform.parent = ownParent;
 		}
 	}
 

@@ -28,9 +28,9 @@ public partial class Checkpoint_Resetter : MonoBehaviour
         {
             if (!playerInRace)
             {
-                // Raised along the car's own up axis, unlike the world-up lift below; on a flipped
-                // car this points downward.
-                lastPosition = transform.position + transform.up * 2f;
+                // Raised along the world up, like the lift below, so a flipped car comes back above
+                // the road.
+                lastPosition = transform.position + Vector3.up * 2f;
                 lastEulers = new Vector3(0, transform.eulerAngles.y, 0);
             }
 

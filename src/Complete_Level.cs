@@ -160,20 +160,20 @@ public partial class Complete_Level : MonoBehaviour
 
 		if(theRM.currentMode == Race_Manager.gameMode.Challenge)
 		{
-			// Challenge and Race overwrite saved progress even with a lower level. Impossible only
-			// ever raises it.
-			PlayerPrefs.SetInt("LE_Ch", levelIndex + 1);
+			// Saved progress is only ever raised, so replaying a lower level keeps it.
+			PlayerPrefs.SetInt("LE_Ch", Mathf.Max(PlayerPrefs.GetInt("LE_Ch"), levelIndex + 1));
 		}
 		else if(theRM.currentMode == Race_Manager.gameMode.Impossible)
 		{
 			if(PlayerPrefs.GetInt("LE_Im") <= levelIndex)
          {
-            PlayerPrefs.SetInt("LE_Im", (levelIndex + 1));
+            // The last level keeps the saved index on itself: the menu counts Impossible levels from 01 to 20.
+            PlayerPrefs.SetInt("LE_Im", Mathf.Min(levelIndex + 1, allLevels.Length - 1));
          }
 		}
 		else if(theRM.currentMode == Race_Manager.gameMode.Race)
 		{
-			PlayerPrefs.SetInt("LE_Ra", levelIndex + 1);
+			PlayerPrefs.SetInt("LE_Ra", Mathf.Max(PlayerPrefs.GetInt("LE_Ra"), levelIndex + 1));
 		}
 
       // true tells the finish screen that this was the last level.

@@ -74,6 +74,7 @@ public class Race_Manager : MonoBehaviour
         {
             // FailRace shows "time up" because no time is left.
             raceTimer = 0;
+            raceStarted = false;
             theCL.StartFailEffect();
         }
     }

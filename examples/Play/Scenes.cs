@@ -379,7 +379,8 @@ public static class Scenes
         }
 
         Land_Slide slide = Make("LandSlide", t, new Vector3(10, 20, 180)).AddComponent<Land_Slide>();
-        slide.stonePrefab = Make("Stone", slide.transform, false);
+        // The stone waits as a prefab does: on itself, under a holder that is off, so its copies are on.
+        slide.stonePrefab = Make("Stone", Make("Prefabs", slide.transform, false).transform);
         slide.stonePrefab.AddComponent<Rigidbody>();
         slide.maxStones = 5;
         slide.stoneLife = 4;
