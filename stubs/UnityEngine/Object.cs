@@ -190,11 +190,6 @@ namespace UnityEngine
             if (!wasActive && activeInHierarchy && !Host.loading) Host.Activate(this);
             if (wasActive && !activeInHierarchy) Host.StopInactiveCoroutines();
         }
-
-        public static GameObject Find(string name)
-        {
-            return Host.objects.FirstOrDefault(g => g && g.name == name && g.activeInHierarchy);
-        }
     }
 
     public sealed class Coroutine

@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, R, C, F11, Space, Return
+        None, Escape, R, C, F11
     }
 
     // What the host reports of the keyboard, mouse, finger and tilt this frame.
@@ -100,7 +100,6 @@ namespace UnityEngine
     {
         public static string version = "1.0";
         public static string identifier = "com.bikestunt.game";
-        public static string persistentDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
         // The last page OpenURL was asked for; there is no browser here.
         public static string openedURL;
 

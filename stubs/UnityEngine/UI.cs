@@ -5,17 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
 
     public class UnityEvent<T0>
     {
@@ -54,7 +44,6 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Slider : Selectable
