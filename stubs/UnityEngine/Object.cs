@@ -194,7 +194,6 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal bool done;
     }
 
     public class YieldInstruction
