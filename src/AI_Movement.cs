@@ -173,7 +173,7 @@ public class AI_Movement : MonoBehaviour {
       else if(lastCurrentIndex == currentIndex)
       {
       	Debug.Log("Had to increase the current index coz AI was getting spawned again and again at the same point");
-      		currentIndex++;
+      		currentIndex = Mathf.Min(currentIndex + 1, myPath.nodes.Count - 1);
       }
 
        
@@ -284,6 +284,7 @@ public class AI_Movement : MonoBehaviour {
 			currentIndex = startIndex;
 			startRacing = false;
 			forcedIncrease = false;
+			forcedDecrease = false;
 			completedRace = false;
 			GetComponent<BikeControl>().accel = 0f;
 			timer = waitTime;

@@ -55,8 +55,10 @@ public partial class Complete_Level : MonoBehaviour
    // Update is called once per frame
    void Update()
    {
-      if (lives <= 0 )
+      // tempCrashed starts the delayed fail once; Retry and ContinueRace clear it.
+      if (lives <= 0 && !tempCrashed)
       {
+         tempCrashed = true;
          StartCoroutine(FailRaceAfter(2));
       }
 	}
@@ -100,7 +102,11 @@ public partial class Complete_Level : MonoBehaviour
    IEnumerator FailRaceAfter(float t)
    {
       yield return new WaitForSeconds(t);
-      FailRace();
+      // A race completed in the meantime does not fail.
+      if (!raceCompleted)
+      {
+         FailRace();
+      }
    }
  
 	IEnumerator FinishEffect()
@@ -193,6 +199,7 @@ public partial class Complete_Level : MonoBehaviour
 	{
       Time.timeScale = 1f;
       raceCompleted = false;
+      tempCrashed = false;
 		// The speed is cleared so the bike does not keep its crash momentum after the reset.
 		thisBC.rb.velocity = new Vector3(0, 0, 0);
 		thisBC.rb.angularVelocity = new Vector3(0, 0, 0);
@@ -213,6 +220,8 @@ public partial class Complete_Level : MonoBehaviour
 		transform.position = initPos;
 		transform.eulerAngles = initRot;
 		gameObject.SetActive(true);
+      // Respawns go back to this level's start, not to the previous attempt's checkpoint.
+      GetComponent<Bike_Checkpoints>().GetSecurePositionFromLevel();
 
       theRM.HandleBegining();
 	}
@@ -268,6 +277,7 @@ public partial class Complete_Level : MonoBehaviour
       if(lives <=0)
       {
          lives=1;
+         tempCrashed = false;
          theRM.raceStarted = true;
       }
       // The timer is reinitialised only when the fail came from running out of time.
@@ -330,7 +340,7 @@ public partial class Complete_Level : MonoBehaviour
       {
          GetComponent<Bike_Checkpoints>().GetSecurePositionFromLevel();
       }
-		theRM.HandleBegining();
+		theRM.HandleBegining(false);
 		
 	}
 	

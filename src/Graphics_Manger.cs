@@ -91,6 +91,8 @@ public class Graphics_Manger : MonoBehaviour
 	public void ConfirmLowSettings()
 	{
 		theILDS.ApplyGraphicSettings(1);
+		// Saved as the menu's SetGraphicsQuality saves it, so the next race stays low.
+		PlayerPrefs.SetInt("GR_Low", 1);
 		UpdateGraphics();
 		FPS_WarningWindow.SetActive(false);
 	}

@@ -41,7 +41,8 @@ public class Race_Manager : MonoBehaviour
 
     void Update()
     {
-        if (!raceStarted)
+        // The clock stops while the bike is off: finished, failed, or behind the fail screen.
+        if (!raceStarted || !theBM.currentBike.activeSelf)
         {
             return;
         }
@@ -79,7 +80,8 @@ public class Race_Manager : MonoBehaviour
         }
     }
 
-    public void HandleBegining()
+    // countRace is false where the scene reloads next and counts the race when it starts again.
+    public void HandleBegining(bool countRace = true)
     {
         Complete_Level theCL = theBM.currentBike.GetComponent<Complete_Level>();
 
@@ -90,7 +92,10 @@ public class Race_Manager : MonoBehaviour
         finishScreen.SetActive(false);
         failScreen.SetActive(false);
 
-        PlayerPrefs.SetInt("STAT_Rac", PlayerPrefs.GetInt("STAT_Rac") + 1);
+        if (countRace)
+        {
+            PlayerPrefs.SetInt("STAT_Rac", PlayerPrefs.GetInt("STAT_Rac") + 1);
+        }
 
         theCL.AssignLives();
 
@@ -147,7 +152,8 @@ public class Race_Manager : MonoBehaviour
         {
             starsKey = "ST_Chal";
         }
-        PlayerPrefs.SetInt(starsKey + theCL.levelIndex, stars);
+        // The best count is kept, as saved progress keeps the highest level.
+        PlayerPrefs.SetInt(starsKey + theCL.levelIndex, Mathf.Max(PlayerPrefs.GetInt(starsKey + theCL.levelIndex), stars));
 
         PlayerPrefs.SetInt("PL_Money", PlayerPrefs.GetInt("PL_Money") + theLS.levelCompletionReward);
         PlayerPrefs.SetInt("STAT_Won", PlayerPrefs.GetInt("STAT_Won") + 1);

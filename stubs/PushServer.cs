@@ -49,33 +49,29 @@ public class PushServer
         listener.Close();
     }
 
+    // A request that fails, a client dropping its connection or Stop closing the listener under
+    // it, ends only that request; the loop ends once the listener is closed.
     void Serve()
     {
         while (listener.IsListening)
         {
-            HttpListenerContext context;
             try
             {
-                context = listener.GetContext();
+                HttpListenerContext context = listener.GetContext();
+                NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+                string answer;
+                lock (users)
+                {
+                    answer = context.Request.Url.AbsolutePath == "/userdata.php" ? Register(form) : Confirm(form);
+                }
+                byte[] body = Encoding.UTF8.GetBytes(answer);
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
             }
-            catch (HttpListenerException)
+            catch (Exception e) when (e is HttpListenerException || e is InvalidOperationException || e is IOException)
             {
-                return;
             }
-            catch (ObjectDisposedException)
-            {
-                return;
-            }
-            NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
-            string answer;
-            lock (users)
-            {
-                answer = context.Request.Url.AbsolutePath == "/userdata.php" ? Register(form) : Confirm(form);
-            }
-            byte[] body = Encoding.UTF8.GetBytes(answer);
-            context.Response.ContentType = "application/json";
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
         }
     }
 

@@ -75,5 +75,18 @@ public class AITests : GameTest
         Host.Frames(480);
         Assert.Equal(5, ai.currentIndex);
         Assert.Equal(nodes[4].position + Vector3.up, ai.transform.position);
+
+        // Stuck at the last node, its resets stay on that node.
+        Host.Frames(960);
+        Assert.True(ai.gameObject.activeSelf);
+        Assert.Equal(5, ai.currentIndex);
+
+        // A retry during a slow-down gives back the full top speed.
+        Find<Bike_Manager>("Manager").Retry();
+        Drive(ai, 0, 3);
+        Assert.Equal(68f, car.maxspeed, 2);
+        Find<Bike_Manager>("Manager").Retry();
+        Host.Frame();
+        Assert.Equal(136f, car.maxspeed, 2);
     }
 }

@@ -56,6 +56,7 @@ public class RaceTests : RaceTest
         Host.Frames(60, 0.1f);
         Find<Graphics_Manger>("Manager").ConfirmLowSettings();
         Host.Frames(60, 0.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("GR_Low"));
         Assert.False(Shown("FPSWarning"));
         Assert.True(Shown("LowGraphics"));
         Assert.False(Shown("HighGraphics"));
@@ -119,6 +120,7 @@ public class RaceTests : RaceTest
         BM.NextLevel();
         Host.Frames(2);
         Assert.Equal(1, PlayerPrefs.GetInt("currentlevel"));
+        Assert.Equal(2, PlayerPrefs.GetInt("STAT_Rac"));
         Assert.True(Shown("Level_2"));
         Assert.False(Shown("NextLevel"));
     }
@@ -158,7 +160,7 @@ public class RaceTests : RaceTest
         Assert.Equal(90, RM.raceTimer);
         Host.Frames(75, 1f);
         Finish();
-        Assert.Equal(1, PlayerPrefs.GetInt("ST_Chal9"));
+        Assert.Equal(2, PlayerPrefs.GetInt("ST_Chal9"));
         Assert.Equal(200 + 2 * 550, PlayerPrefs.GetInt("PL_Money"));
         Assert.Equal(2, PlayerPrefs.GetInt("STAT_Rac"));
 
@@ -189,12 +191,28 @@ public class RaceTests : RaceTest
         Assert.True(Shown("LevelFailed"));
         Assert.False(Shown("TimeUp"));
         Assert.Equal(1, PlayerPrefs.GetInt("STAT_Cra"));
+        float left = RM.raceTimer;
+        Host.Frames(60);
+        Assert.Equal(left, RM.raceTimer);
 
         BM.ContinueRace();
         Assert.False(Shown("Fail"));
         Assert.True(Bike.activeSelf);
         Assert.Equal("(0.00, 1.00, 200.00)", At(Bike));
         Assert.Equal(1, CL.lives);
+
+        // Out of lives again: the finish reached before the delayed fail still wins.
+        Enter("DeadZone");
+        Host.Frames(90);
+        Enter("Finish");
+        Host.Frames(300);
+        Assert.True(RM.finishScreen.activeSelf);
+        Assert.False(RM.failScreen.activeSelf);
+
+        // After a retry a dead zone sends the bike to the level's start, not the old checkpoint.
+        BM.Retry();
+        Enter("DeadZone");
+        Assert.Equal("(0.00, 1.00, 0.00)", At(Bike));
 
         StartRace("Challenge");
         Enter("DeadZone");
