@@ -1,11 +1,10 @@
-// Stand-in for the ironSource mediation SDK: no ad server is reached; it keeps the consent, user
-// and app key it is given, and an interstitial that is loaded after init is ready at once.
+// Stand-in for the ironSource mediation SDK: no ad server is reached; it keeps the app key it is
+// given, and an interstitial that is loaded after init is ready at once.
 public class IronSourceConfig
 {
     public static readonly IronSourceConfig Instance = new IronSourceConfig();
-    public bool clientSideCallbacks;
 
-    public void setClientSideCallbacks(bool status) { clientSideCallbacks = status; }
+    public void setClientSideCallbacks(bool status) { }
 }
 
 public class IronSource
@@ -13,8 +12,6 @@ public class IronSource
     public static readonly IronSource Agent = new IronSource();
 
     public string appKey;
-    public string userId;
-    public bool consent;
     public bool interstitialReady;
     public int interstitialsShown;
 
@@ -22,8 +19,8 @@ public class IronSource
 
     public string getAdvertiserId() { return UnityEngine.SystemInfo.deviceUniqueIdentifier; }
     public void validateIntegration() { UnityEngine.Debug.Log("IronSource integration: stand-in, no adapters"); }
-    public void setUserId(string id) { userId = id; }
-    public void setConsent(bool consent) { this.consent = consent; }
+    public void setUserId(string id) { }
+    public void setConsent(bool consent) { }
     public void init(string appKey) { this.appKey = appKey; }
     public void onApplicationPause(bool pause) { }
 

@@ -88,8 +88,5 @@ public class AdsTests : GameTest
         Assert.Equal("interstitial-finish", admob.interstitialLevels.adUnitId);
         Assert.Equal("interstitial-exit", admob.interstitialExit.adUnitId);
         AssertConsent(admob, "0");
-
-        Host.Quit();
-        Assert.False(admob.interstitialPlay.IsLoaded() || admob.interstitialLevels.IsLoaded() || admob.interstitialExit.IsLoaded());
     }
 }

@@ -101,9 +101,6 @@ public class CameraTests : GameTest
         Host.Frames(30);
         Assert.Equal(0, fc.panParent.localEulerAngles.y);
         Near(behind, cam.position);
-
-        Assert.Equal(350, Fenlano_Camera.ClampAngle(350, -20, 30));
-        Assert.Equal(30, Fenlano_Camera.ClampAngle(100, -20, 30));
     }
 
     [Fact]

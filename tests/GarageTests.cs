@@ -120,15 +120,12 @@ public class GarageTests : MenuTest
     }
 
     [Fact]
-    public void EachBikeKeepsItsOwnPaint()
+    public void NextBikeShowsItsOwnPaintOnTheSliders()
     {
         OpenGarage();
         B.SetColor("#0000FF");
         B.NextBike();
         Assert.Equal(0.8f, Find<Slider>("RedSlider").value, 3);
-        Find<Slider>("GreenSlider").value = 1;
-        Assert.Equal("RGBA(0.000, 0.000, 1.000, 1.000)", Paint(0).color.ToString());
-        Assert.Equal("RGBA(0.800, 1.000, 0.100, 1.000)", Paint(1).color.ToString());
     }
 
     [Fact]

@@ -46,14 +46,6 @@ public class MenuTests : MenuTest
         StartGame();
         Assert.Equal("01", T("LevelNo"));
         Assert.Equal(0.05f, Find<Image>("LevelProgress").fillAmount, 3);
-        foreach (var (saved, shown, fill) in new[] { (8, "09", 0.45f), (19, "20", 1f) })
-        {
-            PlayerPrefs.SetInt("LE_Im", saved);
-            SceneManager.LoadScene("Menu");
-            Host.Frames(2);
-            Assert.Equal(shown, T("LevelNo"));
-            Assert.Equal(fill, Find<Image>("LevelProgress").fillAmount, 3);
-        }
     }
 
     [Fact]

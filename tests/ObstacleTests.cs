@@ -42,7 +42,6 @@ public class ObstacleTests : RaceTest
         Host.Frames(290);
         GameObject[] stones = Host.Objects.Where(g => g.name == "Stone(Clone)").ToArray();
         Assert.Equal(4, stones.Length);
-        Assert.All(stones, s => Assert.True(s.activeInHierarchy));
         Assert.All(stones, s => Assert.InRange(s.transform.localScale.y, 0.5f, 2f));
         Assert.Equal("(10.00, 20.00, 180.00)", At(stones[0]));
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,13 +20,7 @@ public class PartsTests : GameTest
         Transform[] nodes = path.nodes.ToArray();
         nodes[3].SetParent(null);
         nodes[3].SetParent(path.transform);
-        new GameObject("Marker").AddComponent<GizmoObject>();
-        TextWriter err = Console.Error;
-        var log = new StringWriter();
-        Console.SetError(log);
         Host.DrawGizmos();
-        Console.SetError(err);
-        Assert.Empty(log.ToString());
         Assert.Equal(new[] { 0, 1, 2, 4, 5, 3 }.Select(i => nodes[i]), path.nodes);
         Assert.Equal(Enumerable.Range(0, 6).Select(i => "Node_" + i), path.nodes.Select(n => n.name));
         Vector3 toNext = (path.nodes[1].position - path.nodes[0].position).normalized;

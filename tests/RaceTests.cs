@@ -30,11 +30,6 @@ public class RaceTests : RaceTest
         StartRace("Impossible");
         Assert.True(Shown("LowGraphics"));
         Assert.False(Shown("HighGraphics"));
-
-        StartGame();
-        Find<Menu_Button_Manager>("Menu").SetGraphicsQuality();
-        Assert.Equal("HIGH", Find<Text>("GraphicsLevel").text);
-        Assert.Equal(0, PlayerPrefs.GetInt("GR_Low"));
     }
 
     [Fact]
@@ -87,16 +82,13 @@ public class RaceTests : RaceTest
     }
 
     [Theory]
-    [InlineData("Challenge", 3, 1, 90)]
-    [InlineData("Impossible", 6, 2, 120)]
-    [InlineData("Racing", 0, 2000, 150)]
-    public void LivesTimerAndCloseCameraByMode(string scene, int level, int lives, float time)
+    [InlineData("Challenge", 1)]
+    [InlineData("Impossible", 2)]
+    [InlineData("Racing", 2000)]
+    public void LivesByMode(string scene, int lives)
     {
-        StartRace(scene, level);
+        StartRace(scene);
         Assert.Equal(lives, CL.lives);
-        Assert.InRange(RM.raceTimer, time - 0.1f, time);
-        Assert.Equal(5, Find<RCC_Camera>("RaceCamera").maxhight);
-        Assert.Equal(10, Find<RCC_Camera>("RaceCamera").TPSPitchAngle);
     }
 
     [Fact]

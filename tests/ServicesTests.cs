@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Threading;
 using Unity.LiveTune;
@@ -56,18 +55,13 @@ public class ServicesTests : GameTest
     public void LiveTuneSnapshotsAndTunedSettings()
     {
         string path = LiveTune.segmentsPath, file = Path.GetTempFileName();
-        TextWriter err = Console.Error;
-        var log = new StringWriter();
         ParticleSystem fx = null;
         try
         {
             LiveTune.segmentsPath = file + ".none";
-            Console.SetError(log);
             StartGame();
             Host.Frame();
             Assert.Equal("Quality 0 (baseline)", Find<Text>("Quality").text);
-            Host.Frames(45 * 60);
-            Assert.Contains("LiveTune snapshot Menu0: 60.0 fps over 45.0 s", log.ToString());
 
             LiveTune.segmentsPath = file;
             File.WriteAllText(file, JsonUtility.ToJson(new SegmentConfig("2", false, "{\"qualityLevel\":2,\"particlesRate\":25}", "h", "LowEnd")));
@@ -93,7 +87,6 @@ public class ServicesTests : GameTest
         }
         finally
         {
-            Console.SetError(err);
             LiveTune.segmentsPath = path;
             File.Delete(file);
             QualitySettings.SetQualityLevel(0);

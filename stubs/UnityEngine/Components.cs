@@ -10,34 +10,27 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force, Acceleration, Impulse, VelocityChange
+        Acceleration, Impulse
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
-        public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
         public bool isKinematic;
 
         // Changes the velocity as one physics step would; there is no simulation to move the body.
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        // A body of mass 1.
+        public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            if (!isKinematic) velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
         }
 
         public void AddTorque(Vector3 torque)
         {
-            if (!isKinematic) angularVelocity += torque * (Time.fixedDeltaTime / mass);
+            if (!isKinematic) angularVelocity += torque * Time.fixedDeltaTime;
         }
     }
 

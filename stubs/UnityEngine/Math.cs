@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
     }
 
     public struct Vector3
@@ -163,15 +161,12 @@ namespace UnityEngine
         }
     }
 
+    // Only set as the gizmos' matrix, which nothing draws with.
     public struct Matrix4x4
     {
-        public Vector3 translation;
-        public Quaternion rotation;
-        public Vector3 scale;
-
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
-            return new Matrix4x4 { translation = pos, rotation = q, scale = s };
+            return new Matrix4x4();
         }
     }
 
@@ -247,8 +242,5 @@ namespace UnityEngine
 
         // Both ends included, as in Unity.
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
-
-        // The maximum excluded, as in Unity.
-        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
     }
 }

@@ -35,11 +35,6 @@ namespace UnityEngine
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Host.Clone(original, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Host.Clone(original, position, rotation);

@@ -53,17 +53,15 @@ namespace UnityEngine.UI
         }
 
         float sliderValue;
-        public float minValue = 0f;
-        public float maxValue = 1f;
         public SliderEvent onValueChanged = new SliderEvent();
 
-        // Clamped to the slider's range; listeners hear only a real change.
+        // Clamped to the slider's range of 0 to 1; listeners hear only a real change.
         public float value
         {
             get { return sliderValue; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == sliderValue) return;
                 sliderValue = v;
                 onValueChanged.Invoke(v);
