@@ -1,5 +1,6 @@
 // Stand-in for the Chartboost ad SDK: no ad server is reached; an interstitial asked for at a
-// location is ready at once, and showing it uses it up (auto-caching asks for the next).
+// location is ready at once, and showing it uses it up (auto-caching asks for the next) and logs a
+// line.
 using System.Collections.Generic;
 
 namespace ChartboostSDK
@@ -23,6 +24,7 @@ namespace ChartboostSDK
         {
             if (!cached.Remove(location)) return;
             interstitialsShown++;
+            UnityEngine.Debug.Log("Chartboost interstitial shown at " + location);
             if (autoCache) cached.Add(location);
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api), for adMobManager's
 // interstitials: no ad server is reached; an interstitial loaded with a request is loaded at once
-// and keeps that request, showing it uses it up, and it stays open until the user closes it.
+// and keeps that request, showing it uses it up, and it stays open until the user closes it. A
+// load and a show each log a line with the unit id and the request's npa extra.
 using System;
 using System.Collections.Generic;
 
@@ -40,6 +41,7 @@ namespace GoogleMobileAds.Api
         {
             this.request = request;
             loaded = true;
+            Log("loaded");
         }
 
         public bool IsLoaded() { return loaded; }
@@ -49,6 +51,14 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             open = true;
+            Log("shown");
+        }
+
+        void Log(string what)
+        {
+            string npa;
+            request.extras.TryGetValue("npa", out npa);
+            UnityEngine.Debug.Log("AdMob interstitial " + adUnitId + " " + what + " (npa " + npa + ")");
         }
 
         // Not a member of the plug-in: the user closing the shown ad, for a host or a test to call

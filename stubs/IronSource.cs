@@ -1,5 +1,6 @@
 // Stand-in for the ironSource mediation SDK: no ad server is reached; it keeps the app key it is
-// given, and an interstitial that is loaded after init is ready at once.
+// given, and an interstitial that is loaded after init is ready at once. A load and a show each log
+// a line.
 public class IronSourceConfig
 {
     public static readonly IronSourceConfig Instance = new IronSourceConfig();
@@ -24,7 +25,11 @@ public class IronSource
     public void init(string appKey) { this.appKey = appKey; }
     public void onApplicationPause(bool pause) { }
 
-    public void loadInterstitial() { interstitialReady = appKey != null; }
+    public void loadInterstitial()
+    {
+        interstitialReady = appKey != null;
+        if (interstitialReady) UnityEngine.Debug.Log("ironSource interstitial loaded");
+    }
     public bool isInterstitialReady() { return interstitialReady; }
 
     public void showInterstitial()
@@ -32,5 +37,6 @@ public class IronSource
         if (!interstitialReady) return;
         interstitialReady = false;
         interstitialsShown++;
+        UnityEngine.Debug.Log("ironSource interstitial shown");
     }
 }

@@ -2,10 +2,9 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-public class CameraTests : GameTest
+public class CameraTests : RaceTest
 {
     static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.05f, actual.ToString());
 
@@ -55,25 +54,9 @@ public class CameraTests : GameTest
     [Fact]
     public void FenlanoCameraFollowsTogglesAndPans()
     {
-        Fenlano_Camera fc = null;
-        Host.RegisterScene("Cam", () =>
-        {
-            GameObject bike = new GameObject("Bike"), cam = new GameObject("Cam");
-            bike.AddComponent<Rigidbody>();
-            cam.AddComponent<Camera>();
-            cam.AddComponent<Animator>();
-            cam.AddComponent<VignetteAndChromaticAberration>();
-            fc = cam.AddComponent<Fenlano_Camera>();
-            fc.target = bike.AddComponent<RCC_CarControllerV3>();
-            fc.camDistance = 6;
-            fc.camHeight = 2;
-            fc.enablePanning = true;
-            fc.panParent = new GameObject("PanParent").transform;
-            fc.panParent.SetParent(bike.transform);
-            fc.driverCam = new GameObject("DriverCam").transform;
-            fc.theMP = new GameObject("Pan").AddComponent<Fenlano_Pan>();
-        });
-        Host.LoadFirstScene();
+        StartGame();
+        Open("Selection");
+        var fc = Find<Fenlano_Camera>("FenlanoCamera");
         Transform cam = fc.transform, bike = fc.target.transform;
         bike.position = new Vector3(10, 0, 50);
         bike.eulerAngles = new Vector3(0, 90, 0);
@@ -106,21 +89,10 @@ public class CameraTests : GameTest
     [Fact]
     public void RearCameraLooksBackAlongTheBike()
     {
-        RearLookAt rear = null;
-        Host.RegisterScene("Rear", () =>
-        {
-            Transform bike = new GameObject("Bike").transform;
-            bike.eulerAngles = new Vector3(0, 90, 0);
-            rear = new GameObject("RearCam").AddComponent<RearLookAt>();
-            rear.transform.SetParent(bike);
-            rear.transform.localPosition = new Vector3(0, 1, -1);
-            rear.target = new GameObject("Rider").transform;
-            rear.target.SetParent(bike);
-            rear.target.localPosition = Vector3.up;
-        });
-        Host.LoadFirstScene();
+        StartRace("Impossible");
+        Bike.transform.eulerAngles = new Vector3(0, 90, 0);
         Host.Frame();
-        Near(new Vector3(-1, 0, 0), rear.transform.forward);
+        Near(new Vector3(-1, 0, 0), Bike.GetComponentsInChildren<RearLookAt>()[0].transform.forward);
     }
 
     [Fact]
@@ -129,9 +101,8 @@ public class CameraTests : GameTest
         StartRace("Impossible");
         var right = Find<Bike_Device_Controller>("RightControl");
         var left = Find<Bike_Device_Controller>("LeftControl");
-        var gas = new GameObject("Gas").AddComponent<MobileButton>();
-        var brake = new GameObject("Brake").AddComponent<MobileButton>();
-        brake.direction = -1;
+        var gas = Find<MobileButton>("Gas");
+        var brake = Find<MobileButton>("Brake");
         MonoBehaviour[] buttons = { right, left, gas, brake };
         float[] Inputs() => Round(right.input, left.input, gas.input, brake.input);
         foreach (IPointerDownHandler b in buttons) b.OnPointerDown(null);

@@ -2,7 +2,6 @@ using System.IO;
 using System.Threading;
 using Unity.LiveTune;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -55,13 +54,13 @@ public class ServicesTests : GameTest
     public void LiveTuneSnapshotsAndTunedSettings()
     {
         string path = LiveTune.segmentsPath, file = Path.GetTempFileName();
-        ParticleSystem fx = null;
         try
         {
             LiveTune.segmentsPath = file + ".none";
             StartGame();
             Host.Frame();
             Assert.Equal("Quality 0 (baseline)", Find<Text>("Quality").text);
+            Assert.Equal(10, Find<ParticleSystem>("LiveTuneFX").emission.rateOverTime.constant);
 
             LiveTune.segmentsPath = file;
             File.WriteAllText(file, JsonUtility.ToJson(new SegmentConfig("2", false, "{\"qualityLevel\":2,\"particlesRate\":25}", "h", "LowEnd")));
@@ -70,20 +69,7 @@ public class ServicesTests : GameTest
             Host.Frame();
             Assert.Equal("Quality 2 (LowEnd)", Find<Text>("Quality").text);
             Assert.Equal(2, QualitySettings.GetQualityLevel());
-
-            Host.Reset();
-            Host.RegisterScene("FX", () =>
-            {
-                fx = new GameObject("FX").AddComponent<ParticleSystem>();
-                fx.gameObject.AddComponent<LiveTuneSample>().testParticleSystem = fx.gameObject;
-            });
-            Host.LoadFirstScene();
-            Host.Frames(2);
-            Assert.Equal(25, fx.emission.rateOverTime.constant);
-            File.WriteAllText(file, JsonUtility.ToJson(new SegmentConfig("1", true, "{\"particlesRate\":25}", "h", "Base")));
-            SceneManager.LoadScene("FX");
-            Host.Frames(3);
-            Assert.Equal(10, fx.emission.rateOverTime.constant);
+            Assert.Equal(25, Find<ParticleSystem>("LiveTuneFX").emission.rateOverTime.constant);
         }
         finally
         {

@@ -37,6 +37,12 @@ public abstract class GameTest : IDisposable
     {
         StartGame();
         PlayerPrefs.SetInt("currentlevel", level);
+        Open(scene);
+    }
+
+    // The scene of that name loaded and started, as Play's `load` opens it.
+    protected static void Open(string scene)
+    {
         SceneManager.LoadScene(scene);
         Host.Frames(2);
     }

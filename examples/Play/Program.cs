@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -48,7 +49,7 @@ public static class Program
     static void Run(string[] words)
     {
         float F(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
-        bool onObject = new[] { "click", "slide", "press", "release", "move", "touch", "leave" }.Contains(words[0]);
+        bool onObject = new[] { "click", "slide", "press", "release", "move", "touch", "leave", "where" }.Contains(words[0]);
         bool onZone = words[0] == "touch" || words[0] == "leave";
         GameObject target = onObject ? Find(words[1]) : null;
         GameObject zone = onZone ? Find(words[2]) : null;
@@ -60,7 +61,11 @@ public static class Program
         switch (words[0])
         {
             case "frames":
-                Host.Frames(int.Parse(words[1]));
+                Host.Frames(int.Parse(words[1]), words.Length > 2 ? F(2) : 1f / 60f);
+                break;
+            case "load":
+                SceneManager.LoadScene(words[1]);
+                Host.Frames(2);
                 break;
             case "click":
                 Click(target, words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
@@ -79,12 +84,29 @@ public static class Program
                 Host.Frame();
                 break;
             case "swipe":
+                // The drag handlers on screen, such as a camera's pan area, are dragged along.
+                var dragged = Host.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<IDragHandler>()).ToList();
                 Host.Mouse(true, new Vector3(F(1), Screen.height / 2f, 0));
+                foreach (IBeginDragHandler h in dragged.OfType<IBeginDragHandler>()) h.OnBeginDrag(null);
                 Host.Frame();
                 Host.Mouse(true, new Vector3(F(2), Screen.height / 2f, 0));
+                foreach (IDragHandler h in dragged) h.OnDrag(null);
                 Host.Frame();
                 Host.Mouse(false, new Vector3(F(2), Screen.height / 2f, 0));
+                foreach (IEndDragHandler h in dragged.OfType<IEndDragHandler>()) h.OnEndDrag(null);
                 Host.Frame();
+                break;
+            case "tilt":
+                Host.Tilt(new Vector3(F(1), F(2), F(3)));
+                break;
+            case "gizmos":
+                Host.DrawGizmos();
+                break;
+            case "closead":
+                foreach (adMobManager ads in Host.Objects.SelectMany(g => g.GetComponents<adMobManager>()))
+                {
+                    foreach (InterstitialAd ad in new[] { ads.interstitialPlay, ads.interstitialLevels, ads.interstitialExit }) ad?.Close();
+                }
                 break;
             case "touch":
             case "leave":
@@ -92,6 +114,9 @@ public static class Program
                 break;
             case "move":
                 target.transform.position = new Vector3(F(2), F(3), F(4));
+                break;
+            case "where":
+                Console.WriteLine(target.name + ": " + (target.activeInHierarchy ? "active" : "inactive") + ", position " + target.transform.position + ", euler angles " + target.transform.eulerAngles);
                 break;
             case "prefs":
                 Console.WriteLine(File.Exists(PlayerPrefs.path) ? File.ReadAllText(PlayerPrefs.path) : "{}");

@@ -2,11 +2,14 @@ using System;
 using Garage_Manager;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using UnityStandardAssets.Utility;
 
 /// <summary>
 /// The game's scenes, built in code from the project's own components as the Unity scenes hold
-/// them: the menu as build index 0, then the race scenes under the names that the menu loads. Art
-/// is left out; each window is a child of a Canvas.
+/// them: the menu as build index 0, then the race scenes under the names that the menu loads, and
+/// a bike selection scene that only Play's `load` opens. Art is left out; each window is a child
+/// of a Canvas.
 /// </summary>
 public static class Scenes
 {
@@ -20,6 +23,7 @@ public static class Scenes
         Host.RegisterScene("Impossible", () => Race(Race_Manager.gameMode.Impossible, 20, 120));
         Host.RegisterScene("Challenge", () => Race(Race_Manager.gameMode.Challenge, 10, 90));
         Host.RegisterScene("Racing", () => Race(Race_Manager.gameMode.Race, 10, 150));
+        Host.RegisterScene("Selection", Selection);
     }
 
     static GameObject Make(string name, Transform parent = null, bool active = true, string tag = "Untagged")
@@ -127,6 +131,9 @@ public static class Scenes
         parallax.middleincreaseMultiplier = 1;
         parallax.firstincreaseMultiplier = 2;
         parallax.uiIncreasedMultiplier = 0.2f;
+
+        ParticleSystem fx = Make("LiveTuneFX").AddComponent<ParticleSystem>();
+        fx.gameObject.AddComponent<LiveTuneSample>().testParticleSystem = fx.gameObject;
 
         GameObject logo = Make("Logo");
         logo.AddComponent<AudioSource>();
@@ -288,6 +295,8 @@ public static class Scenes
         GameObject controls = Make("Controls", canvas);
         Make("LeftControl", controls.transform).AddComponent<Bike_Device_Controller>().direction = -1;
         Make("RightControl", controls.transform).AddComponent<Bike_Device_Controller>().direction = 1;
+        Make("Gas", controls.transform).AddComponent<MobileButton>();
+        Make("Brake", controls.transform).AddComponent<MobileButton>().direction = -1;
 
         Transform levelsRoot = Make("Levels").transform;
         GameObject[] levels = Many(levelCount, i => Level(i, levelsRoot));
@@ -318,6 +327,11 @@ public static class Scenes
             Bike_Air_Controls air = bike.AddComponent<Bike_Air_Controls>();
             air.theBA = Make("Rider", bike.transform).AddComponent<BikeAnimation>();
             air.flightForce = 50;
+            // The rear-view camera, looking back past the rider.
+            RearLookAt rear = Make("RearCam", bike.transform, new Vector3(0, 1, -1)).AddComponent<RearLookAt>();
+            rear.gameObject.AddComponent<Camera>();
+            rear.target = air.theBA.transform;
+            rear.position = -Vector3.up;
             bike.AddComponent<In_Air_Controls>();
             bike.AddComponent<Checkpoint_Resetter>();
             if (place != null)
@@ -340,8 +354,9 @@ public static class Scenes
         Transform t = level.transform;
         Level_Stats stats = level.AddComponent<Level_Stats>();
         stats.levelName = "Level " + (index + 1);
-        stats.startPoint = Make("Start", t).transform;
-        stats.finishPoint = Make("FinishPoint", t, new Vector3(0, 0, 400)).transform;
+        // The start and finish markers show in the editor's gizmo pass.
+        stats.startPoint = Make("Start", t).AddComponent<GizmoObject>().transform;
+        stats.finishPoint = Make("FinishPoint", t, new Vector3(0, 0, 400)).AddComponent<GizmoObject>().transform;
         stats.timeFor3Stars = 40;
         stats.timeFor2Stars = 70;
         stats.levelCompletionReward = 100 + 50 * index;
@@ -377,6 +392,11 @@ public static class Scenes
         {
             Make("Glass_" + (i + 1), window.window.transform, new Vector3(i - 1, 0, 0)).AddComponent<Rigidbody>().isKinematic = true;
         }
+
+        Arrow_Manager arrows = Make("Arrows", t, new Vector3(0, 2, 60)).AddComponent<Arrow_Manager>();
+        arrows.allArrows = Many(3, i => Make("Arrow_" + (i + 1), arrows.transform, new Vector3(0, 0, 3 * i)).AddComponent<Renderer>());
+        arrows.glowingMat = new Material { name = "ArrowGlow" };
+        arrows.normalMat = new Material { name = "Arrow" };
 
         Land_Slide slide = Make("LandSlide", t, new Vector3(10, 20, 180)).AddComponent<Land_Slide>();
         // The stone waits as a prefab does: on itself, under a holder that is off, so its copies are on.
@@ -441,5 +461,49 @@ public static class Scenes
             color.randomizeColor = true;
             color.colMat = new Material { name = "AI_" + i };
         }
+    }
+
+    // Three bikes that Car_Selection and BikeSwitch hand control to, under the Fenlano camera rig
+    // that follows the first and a SmoothFollow camera that follows the chosen one.
+    static void Selection()
+    {
+        RCC_CarControllerV3[] bikes = Many(3, i =>
+        {
+            GameObject bike = Make("Bike_" + i, null, new Vector3(5 * i, 0, 0), "Player");
+            bike.AddComponent<Rigidbody>();
+            AI_Color_Picker paint = bike.AddComponent<AI_Color_Picker>();
+            paint.colMat = new Material { name = bike.name };
+            paint.mainColor = new[] { Color.red, Color.green, new Color(0, 0, 1) }[i];
+            return bike.AddComponent<RCC_CarControllerV3>();
+        });
+
+        Transform canvas = Make("Canvas").transform;
+        GameObject rig = Make("FenlanoCamera", null, true, "MainCamera");
+        rig.AddComponent<Camera>();
+        rig.AddComponent<Animator>();
+        rig.AddComponent<VignetteAndChromaticAberration>();
+        Fenlano_Camera fc = rig.AddComponent<Fenlano_Camera>();
+        fc.target = bikes[0];
+        fc.defaultCam = rig.transform;
+        fc.cinematicCam = Make("CinematicCam", null, new Vector3(10, 6, -10)).transform;
+        fc.panParent = Make("PanParent", bikes[0].transform).transform;
+        fc.driverCam = Make("DriverCam", bikes[0].transform, new Vector3(0, 1.2f, 0.2f)).transform;
+        fc.theMP = Make("PanArea", canvas).AddComponent<Fenlano_Pan>();
+        fc.enablePanning = true;
+        fc.camDistance = 6;
+        fc.camHeight = 2;
+
+        SmoothFollow follow = Make("FollowCamera").AddComponent<SmoothFollow>();
+        follow.gameObject.AddComponent<Camera>();
+        follow.gameObject.AddComponent<RCC_Camera>();
+
+        Car_Selection selection = Make("Selection").AddComponent<Car_Selection>();
+        selection.allCars = bikes;
+        selection.theSF = follow;
+        selection.theRCSM = Make("RCC_SceneManager").AddComponent<RCC_SceneManager>();
+
+        BikeSwitch bikeSwitch = Make("BikeSwitch").AddComponent<BikeSwitch>();
+        bikeSwitch.Bikes = Array.ConvertAll(bikes, b => b.transform);
+        bikeSwitch.MyCamera = follow.transform;
     }
 }
