@@ -38,7 +38,8 @@ public class RCC_WheelCollider : MonoBehaviour
     public WheelCollider wheelCollider;
 }
 
-// The chase camera's framing values; it places no view, there being no renderer.
+// The chase camera: each frame it places itself behind its car by its framing values and looks at
+// the car. There is no renderer to draw its view.
 public class RCC_Camera : MonoBehaviour
 {
     public GameObject playerCar;
@@ -53,6 +54,17 @@ public class RCC_Camera : MonoBehaviour
     public void SetTarget(GameObject player)
     {
         playerCar = player;
+    }
+
+    // TPSDistance behind and TPSHeight above the car, each within its limit, turned by
+    // TPSYawAngle about the car's heading.
+    void LateUpdate()
+    {
+        if (playerCar == null) return;
+        Transform car = playerCar.transform;
+        Quaternion turn = Quaternion.Euler(0f, car.eulerAngles.y + TPSYawAngle, 0f);
+        transform.position = car.position + turn * new Vector3(0f, Mathf.Min(TPSHeight, maxhight), -Mathf.Min(TPSDistance, maxDist));
+        transform.LookAt(car);
     }
 }
 

@@ -49,7 +49,7 @@ public static class Program
     static void Run(string[] words)
     {
         float F(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
-        bool onObject = new[] { "click", "slide", "press", "release", "move", "touch", "leave", "where" }.Contains(words[0]);
+        bool onObject = new[] { "click", "slide", "press", "release", "move", "touch", "leave", "where", "ground", "gas" }.Contains(words[0]);
         bool onZone = words[0] == "touch" || words[0] == "leave";
         GameObject target = onObject ? Find(words[1]) : null;
         GameObject zone = onZone ? Find(words[2]) : null;
@@ -115,8 +115,17 @@ public static class Program
             case "move":
                 target.transform.position = new Vector3(F(2), F(3), F(4));
                 break;
+            case "ground":
+                // The wheels touch or leave the ground, as the physics would report it.
+                foreach (WheelCollider w in target.GetComponentsInChildren<WheelCollider>()) w.isGrounded = bool.Parse(words[2]);
+                break;
+            case "gas":
+                target.GetComponent<RCC_CarControllerV3>().gasInput = F(2);
+                break;
             case "where":
                 Console.WriteLine(target.name + ": " + (target.activeInHierarchy ? "active" : "inactive") + ", position " + target.transform.position + ", euler angles " + target.transform.eulerAngles);
+                Rigidbody body = target.GetComponent<Rigidbody>();
+                if (body != null) Console.WriteLine("  body: velocity " + body.velocity + ", angular velocity " + body.angularVelocity + ", drag " + body.drag + " / " + body.angularDrag);
                 break;
             case "prefs":
                 Console.WriteLine(File.Exists(PlayerPrefs.path) ? File.ReadAllText(PlayerPrefs.path) : "{}");

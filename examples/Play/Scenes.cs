@@ -464,7 +464,8 @@ public static class Scenes
     }
 
     // Three bikes that Car_Selection and BikeSwitch hand control to, under the Fenlano camera rig
-    // that follows the first and a SmoothFollow camera that follows the chosen one.
+    // that follows the first, a SmoothFollow camera that follows Car_Selection's choice and an
+    // RCC camera that follows BikeSwitch's.
     static void Selection()
     {
         RCC_CarControllerV3[] bikes = Many(3, i =>
@@ -495,7 +496,6 @@ public static class Scenes
 
         SmoothFollow follow = Make("FollowCamera").AddComponent<SmoothFollow>();
         follow.gameObject.AddComponent<Camera>();
-        follow.gameObject.AddComponent<RCC_Camera>();
 
         Car_Selection selection = Make("Selection").AddComponent<Car_Selection>();
         selection.allCars = bikes;
@@ -504,6 +504,9 @@ public static class Scenes
 
         BikeSwitch bikeSwitch = Make("BikeSwitch").AddComponent<BikeSwitch>();
         bikeSwitch.Bikes = Array.ConvertAll(bikes, b => b.transform);
-        bikeSwitch.MyCamera = follow.transform;
+        GameObject switchCamera = Make("SwitchCamera");
+        switchCamera.AddComponent<Camera>();
+        switchCamera.AddComponent<RCC_Camera>();
+        bikeSwitch.MyCamera = switchCamera.transform;
     }
 }
