@@ -23,8 +23,9 @@ public class AI_Path : MonoBehaviour
                 pathTransform[i].name = "Node_" + (i - 1);
             }
 
-            // Each transform turns to face the next one, and the last keeps its rotation.
-            if (i < pathTransform.Length - 1)
+            // Each node turns to face the next one, and the last keeps its rotation. The root keeps
+            // its own, as turning it would carry every node with it.
+            if (pathTransform[i] != transform && i < pathTransform.Length - 1)
             {
                 pathTransform[i].LookAt(pathTransform[i + 1]);
             }

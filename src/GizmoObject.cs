@@ -13,6 +13,6 @@ public class GizmoObject : MonoBehaviour
         Gizmos.DrawRay(transform.position, direction);
         Matrix4x4 rotationMatrix = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one * GSize);
         Gizmos.matrix = rotationMatrix;
-        Gizmos.DrawCube(Vector3.zero, Vector3.one * GSize);
+        Gizmos.DrawCube(Vector3.zero, Vector3.one);
     }
 }

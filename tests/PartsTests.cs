@@ -22,6 +22,12 @@ public class PartsTests : GameTest
         Assert.Equal(Enumerable.Range(0, 6).Select(i => "Node_" + i), path.nodes.Select(n => n.name));
         Vector3 toNext = (path.nodes[1].position - path.nodes[0].position).normalized;
         Assert.True((path.nodes[0].forward - toNext).magnitude < 0.001f);
+
+        // A first node away from the path's own object: a redraw leaves every node where it is.
+        nodes[0].position = new Vector3(0, 0, -10);
+        Vector3[] placed = nodes.Select(n => n.position).ToArray();
+        Host.DrawGizmos();
+        Assert.Equal(placed, nodes.Select(n => n.position));
     }
 
     [Fact]
