@@ -133,17 +133,10 @@ public partial class Fenlano_Camera : MonoBehaviour {
                 }
 
             }
-            else
+            // While a drag or its decay is active, keep the current offset so the view does not
+            // swing under the player's finger.
+            else if (theMP.xVal == 0.0f && theMP.yVal == 0.0f)
             {
-
-                // While a drag or its decay is active, keep the current offset so the view does
-                // not swing under the player's finger.
-                if (theMP.xVal != 0.0f || theMP.yVal != 0.0f)
-                {
-
-                    return;
-
-                }
 
                 if (target.driftingNow)
                 {

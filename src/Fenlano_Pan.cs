@@ -13,6 +13,7 @@ public class Fenlano_Pan : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginD
     public float yInput;
 
     bool resettingVals;
+    bool dragged;
 
     Vector2 initialPos = Vector2.zero;
     Vector2 finalPos = Vector2.zero;
@@ -25,6 +26,8 @@ public class Fenlano_Pan : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginD
     {
 
         initialPos = Input.mousePosition;
+        // A new drag ends the glide-out of the last one.
+        resettingVals = false;
 
     }
 
@@ -44,6 +47,7 @@ public class Fenlano_Pan : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginD
         yInput = yVal;
 
         initialPos = Input.mousePosition;
+        dragged = true;
 
     }
 
@@ -74,6 +78,17 @@ public class Fenlano_Pan : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginD
 
     void Update () {
 	
+        // OnDrag comes only on frames where the pointer moves, so a pointer held still pans no
+        // further.
+        if (!dragged && !resettingVals)
+        {
+            xVal = 0.0f;
+            yVal = 0.0f;
+            xInput = 0.0f;
+            yInput = 0.0f;
+        }
+        dragged = false;
+
         if(resettingVals)
         {
             if(xVal == 0.0f && yVal == 0.0f)

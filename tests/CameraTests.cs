@@ -76,6 +76,13 @@ public class CameraTests : RaceTest
         Host.Mouse(true, new Vector3(30, 0, 0));
         pan.OnDrag(null);
         Host.Frame();
+        // A finger held still sends no drag events, and the view stays where it is.
+        float held = fc.panParent.localEulerAngles.y;
+        Host.Frames(10);
+        Assert.Equal(held, fc.panParent.localEulerAngles.y, 3);
+        Host.Mouse(true, new Vector3(60, 0, 0));
+        pan.OnDrag(null);
+        Host.Frame();
         pan.OnEndDrag(null);
         float yaw = fc.panParent.localEulerAngles.y;
         Host.Frames(30);
