@@ -68,14 +68,15 @@ public class MyAppStart : MonoBehaviour
 
 
 
-
-        if (value == 0 || value == 1)
+        // The network starts here only with a stored choice; before the player has chosen,
+        // SetGameConsent starts it.
+        if (value == 1)
         {
             consent = "0";
             IronSource.Agent.setConsent(true);
             IronSource.Agent.init(appKey);
         }
-        else
+        else if (value == 2)
         {
             consent = "1";
             IronSource.Agent.setConsent(false);

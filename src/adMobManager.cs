@@ -61,8 +61,9 @@ public class adMobManager : MonoBehaviour
 			concentPromptObj.SetActive(true);
 		}
 			
-		// A stored 0 or 1 sets consent "0"; a stored 2 sets "1".
-		if (value == 0 || value == 1)
+		// Only a stored 1 (Accept) sets consent "0"; no choice yet or a stored 2 sets "1", so ads
+		// stay non-personalised until the player accepts.
+		if (value == 1)
 		{
             consent = "0";
 		}

@@ -17,10 +17,13 @@ public class AdsTests : GameTest
     [Fact]
     public void ConsentPromptAndChoiceReachTheAdRequests()
     {
+        IronSource.Agent.appKey = null;
         StartGame();
         adMobManager admob = Find<adMobManager>("AdMob");
         Assert.True(Find("Consent").activeSelf);
-        AssertConsent(admob, "0");
+        // Before the player chooses, the requests are not personalised and ironSource waits.
+        AssertConsent(admob, "1");
+        Assert.Null(IronSource.Agent.appKey);
 
         admob.SetGameConsent(2);
         AssertConsent(admob, "1");
@@ -28,12 +31,17 @@ public class AdsTests : GameTest
         AssertConsent(admob, "0");
         Assert.Equal(1, PlayerPrefs.GetInt("myconcent"));
 
-        // Next launch after a refusal: no prompt, and the requests at start carry the refusal.
+        // Next launch after a refusal: no prompt, the requests at start carry the refusal, and
+        // ironSource starts with it.
         admob.SetGameConsent(2);
+        Find<MyAppStart>("IronSource").SetGameConsent(2);
+        Assert.NotNull(IronSource.Agent.appKey);
         Host.Reset();
+        IronSource.Agent.appKey = null;
         StartGame();
         Assert.False(Find("Consent").activeSelf);
         AssertConsent(Find<adMobManager>("AdMob"), "1");
+        Assert.NotNull(IronSource.Agent.appKey);
     }
 
     [Fact]
@@ -50,6 +58,7 @@ public class AdsTests : GameTest
         admob.ShowInterAdLevelCompletion();
         admob.ShowInterAdExit();
         admob.SetGameConsent(2);
+        Find<MyAppStart>("IronSource").SetGameConsent(2);
         Assert.Null(admob.interstitialPlay);
         Assert.Null(admob.interstitialLevels);
         Assert.Null(admob.interstitialExit);
@@ -87,6 +96,6 @@ public class AdsTests : GameTest
         Assert.Equal("interstitial-play", admob.interstitialPlay.adUnitId);
         Assert.Equal("interstitial-finish", admob.interstitialLevels.adUnitId);
         Assert.Equal("interstitial-exit", admob.interstitialExit.adUnitId);
-        AssertConsent(admob, "0");
+        AssertConsent(admob, "1");
     }
 }
