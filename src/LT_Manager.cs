@@ -63,8 +63,9 @@ public class LT_Manager : MonoBehaviour
 	
 	void OnDisable()
 	{
-	    // disabling or destroying the manager ends any snapshot still running.
-	    LiveTune.EndSnapshot();
+	    // disabling or destroying the kept manager ends any snapshot still running; a duplicate
+	    // destroyed in Awake leaves it alone.
+	    if (_instance == this) LiveTune.EndSnapshot();
 	    StopAllCoroutines();
 	}
 

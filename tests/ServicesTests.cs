@@ -70,6 +70,11 @@ public class ServicesTests : GameTest
             Assert.Equal("Quality 2 (LowEnd)", Find<Text>("Quality").text);
             Assert.Equal(2, QualitySettings.GetQualityLevel());
             Assert.Equal(25, Find<ParticleSystem>("LiveTuneFX").emission.rateOverTime.constant);
+
+            // The race's snapshot goes on when the menu is back: its duplicate manager leaves it.
+            Open("Impossible");
+            Open("Menu");
+            Assert.Contains(Host.Objects, g => g.name == "LiveTune_Snapshot");
         }
         finally
         {
