@@ -59,9 +59,8 @@ public partial class Menu_Parralex : MonoBehaviour
             if (onAndroid)
             {
                 // Each layer eases toward its start plus the tilt times its own multiplier, so
-                // differing multipliers give the depth effect; the last layer uses the y tilt
-                // where the others use z.
-                lastLayer.position = Vector3.Lerp(lastLayer.position, initLLPos + new Vector3(-Input.acceleration.x * lastincreaseMultiplier, 0, Input.acceleration.y * lastincreaseMultiplier), Time.deltaTime * 10);
+                // differing multipliers give the depth effect.
+                lastLayer.position = Vector3.Lerp(lastLayer.position, initLLPos + new Vector3(-Input.acceleration.x * lastincreaseMultiplier, 0, Input.acceleration.z * lastincreaseMultiplier), Time.deltaTime * 10);
                 midLayer.position = Vector3.Lerp(midLayer.position, initMLPos + new Vector3(-Input.acceleration.x * middleincreaseMultiplier, 0, Input.acceleration.z * middleincreaseMultiplier), Time.deltaTime * 10);
                 firstLayer.position = Vector3.Lerp(firstLayer.position, initFLPos + new Vector3(-Input.acceleration.x * firstincreaseMultiplier, 0, Input.acceleration.z * firstincreaseMultiplier), Time.deltaTime * 10);
                 uiLayer.position = Vector3.Lerp(uiLayer.position, initUIPos + new Vector3(-Input.acceleration.x * uiIncreasedMultiplier, 0, Input.acceleration.z * uiIncreasedMultiplier), Time.deltaTime * 10);
@@ -79,12 +78,12 @@ public partial class Menu_Parralex : MonoBehaviour
         {
             if (onAndroid)
             {
-                // Lerping raw Euler angles can swing the long way if the yaw crosses 0/360.
-                mainCamera.localEulerAngles = Vector3.Lerp(mainCamera.localEulerAngles, initCamRot + new Vector3(0, (Input.acceleration.x * middleincreaseMultiplier), 0), Time.deltaTime * 10);
+                // LerpAngle takes the short way when the yaw crosses 0/360.
+                mainCamera.localEulerAngles = new Vector3(mainCamera.localEulerAngles.x, Mathf.LerpAngle(mainCamera.localEulerAngles.y, initCamRot.y + (Input.acceleration.x * middleincreaseMultiplier), Time.deltaTime * 10), mainCamera.localEulerAngles.z);
             }
             else
             {
-                mainCamera.localEulerAngles = Vector3.Lerp(mainCamera.localEulerAngles, initCamRot + new Vector3(0, (Input.GetAxis("Horizontal") * middleincreaseMultiplier), 0), Time.deltaTime * 10);
+                mainCamera.localEulerAngles = new Vector3(mainCamera.localEulerAngles.x, Mathf.LerpAngle(mainCamera.localEulerAngles.y, initCamRot.y + (Input.GetAxis("Horizontal") * middleincreaseMultiplier), Time.deltaTime * 10), mainCamera.localEulerAngles.z);
             }
         }
     }

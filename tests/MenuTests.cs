@@ -220,7 +220,7 @@ public class MenuTests : MenuTest
         StartGame();
         Host.Tilt(new Vector3(1, 0.4f, 0.5f));
         Host.Frames(120);
-        Assert.Equal("(-0.50, 0.00, 30.20)", Find("LastLayer").transform.position.ToString());
+        Assert.Equal("(-0.50, 0.00, 30.25)", Find("LastLayer").transform.position.ToString());
         Assert.Equal("(-1.00, 0.00, 20.50)", Find("MidLayer").transform.position.ToString());
         Assert.Equal("(-0.20, 0.00, 0.10)", Find("Canvas").transform.position.ToString());
     }
