@@ -64,10 +64,11 @@ namespace Garage_Manager
 			{
 				currentBike.localEulerAngles += new Vector3(0f, normalRotSpeed * Time.deltaTime * lastRotDir, 0f);
 			}
-			// F11 resets the upgrade levels of the shown bike.
+			// F11 resets the upgrade levels of the shown bike, and its stats are read again.
 			if (Input.GetKeyDown(KeyCode.F11))
 			{
 				ClearPurchasesForCurrentBike();
+				GetCurrentBikeStats();
 			}
 		}
 
@@ -110,7 +111,7 @@ namespace Garage_Manager
 						num3 = swipeSpeedCap;
 					}
 				}
-				// Swipes shorter than 10 px are ignored and leave the current rotation alone.
+				// Swipes shorter than 10 px are ignored, and the idle spin goes on.
 				if (Mathf.Abs(num2) >= 10f)
 				{
 					// The idle spin keeps going in the direction of the last swipe.
@@ -129,6 +130,10 @@ namespace Garage_Manager
 						targetY = currentBike.localEulerAngles.y + -num3 * swipeSpeedCompressor * 50f;
 						smoothLerp = true;
 					}
+				}
+				else
+				{
+					doRotate = true;
 				}
 			}
 		}
