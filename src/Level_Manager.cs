@@ -578,6 +578,8 @@ public class Level_Manager : MonoBehaviour
             curMode = typesOfModes.Challenge;
 
             totalLevels = totalLevelsInChallenge;
+            // A level shown in another mode may lie past this mode's last one.
+            currentLevel = Mathf.Min(currentLevel, totalLevels - 1);
 
             for (int i = 0; i <= totalLevels; i++)
             {
@@ -644,6 +646,8 @@ public class Level_Manager : MonoBehaviour
             curMode = typesOfModes.Racing;
 
             totalLevels = totalLevelsInRacing;
+            // A level shown in another mode may lie past this mode's last one.
+            currentLevel = Mathf.Min(currentLevel, totalLevels - 1);
 
             for (int i = 0; i <= totalLevels; i++)
             {

@@ -156,7 +156,9 @@ public class MenuTests : MenuTest
         PlayerPrefs.SetInt("ST_Race0", 1);
         StartGame();
         L.ApplyImpossible();
+        for (int i = 0; i < 12; i++) L.NextLevel();
         L.ApplyChallenge();
+        Assert.Equal(9, L.currentLevel);
         Assert.Equal("StarEmpty", Star(1, 1));
         Assert.Equal("StarFilled", Star(2, 2));
         Assert.Equal("StarEmpty", Star(3, 2));
