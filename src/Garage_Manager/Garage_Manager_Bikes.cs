@@ -86,8 +86,8 @@ namespace Garage_Manager
 			{
 				endPos = Input.mousePosition;
 				incStartTime = true;
-				float num = endPos.x - startPos.x;
-				if (Mathf.Abs(num) >= 10f)
+				float swipeDistance = endPos.x - startPos.x;
+				if (Mathf.Abs(swipeDistance) >= 10f)
 				{
 				
 				}
@@ -96,38 +96,38 @@ namespace Garage_Manager
 			{
 				endPos = Input.mousePosition;
 				incStartTime = false;
-				float num2 = endPos.x - startPos.x;
+				float swipeDistance = endPos.x - startPos.x;
 				// Swipe speed is pixels per second held. Down and up in one frame gives a zero
 				// time, and the clamp below turns the infinite result into ±swipeSpeedCap.
-				float num3 = num2 / startTime;
-				if (num3 > swipeSpeedCap || num3 < -swipeSpeedCap)
+				float swipeSpeed = swipeDistance / startTime;
+				if (swipeSpeed > swipeSpeedCap || swipeSpeed < -swipeSpeedCap)
 				{
-					if (num3 < 0f)
+					if (swipeSpeed < 0f)
 					{
-						num3 = -swipeSpeedCap;
+						swipeSpeed = -swipeSpeedCap;
 					}
 					else
 					{
-						num3 = swipeSpeedCap;
+						swipeSpeed = swipeSpeedCap;
 					}
 				}
 				// Swipes shorter than 10 px are ignored, and the idle spin goes on.
-				if (Mathf.Abs(num2) >= 10f)
+				if (Mathf.Abs(swipeDistance) >= 10f)
 				{
 					// The idle spin keeps going in the direction of the last swipe.
-					lastRotDir = Mathf.Sign(-num3);
-					if (num2 < 0f)
+					lastRotDir = Mathf.Sign(-swipeSpeed);
+					if (swipeDistance < 0f)
 					{
-						targetSwipeSpeed = Mathf.Abs(num3 * swipeSpeedCompressor);
+						targetSwipeSpeed = Mathf.Abs(swipeSpeed * swipeSpeedCompressor);
 						// For example, a 200 px right swipe over 0.5 s gives 400 px/s. That makes
 						// a lerp speed of 4 and a target 200° behind the current yaw.
-						targetY = currentBike.localEulerAngles.y + -num3 * swipeSpeedCompressor * 50f;
+						targetY = currentBike.localEulerAngles.y + -swipeSpeed * swipeSpeedCompressor * 50f;
 						smoothLerp = true;
 					}
 					else
 					{
-						targetSwipeSpeed = Mathf.Abs(num3 * swipeSpeedCompressor);
-						targetY = currentBike.localEulerAngles.y + -num3 * swipeSpeedCompressor * 50f;
+						targetSwipeSpeed = Mathf.Abs(swipeSpeed * swipeSpeedCompressor);
+						targetY = currentBike.localEulerAngles.y + -swipeSpeed * swipeSpeedCompressor * 50f;
 						smoothLerp = true;
 					}
 				}
@@ -184,14 +184,14 @@ namespace Garage_Manager
 
 		public void GetCurrentBikeStats()
 		{
-			string text = string.Empty;
+			string config = string.Empty;
 			switch (currentBikeIndex)
 			{
 			// Bike 0 is always unlocked. Other bikes stay locked while their UL_ key is 0.
 			case 0:
 				currentBikeLocked = false;
 				Debug.Log("Getting upgrade config for Enduro.");
-				text = PlayerPrefs.GetString("EN_Con");
+				config = PlayerPrefs.GetString("EN_Con");
 				bikername = "BISON";
 				break;
 			case 1:
@@ -207,7 +207,7 @@ namespace Garage_Manager
 				}
 				Debug.Log("Getting upgrade config for Scooty.");
 				bikername = "PANZER";
-				text = PlayerPrefs.GetString("SC_Con");
+				config = PlayerPrefs.GetString("SC_Con");
 				break;
 			case 2:
 				if (PlayerPrefs.GetInt("UL_KTM") == 0)
@@ -221,7 +221,7 @@ namespace Garage_Manager
 				}
 				Debug.Log("Getting upgrade config for KTM.");
 				bikername = "MAMBA";
-				text = PlayerPrefs.GetString("KT_Con");
+				config = PlayerPrefs.GetString("KT_Con");
 				break;
 			case 3:
 				if (PlayerPrefs.GetInt("UL_R1") == 0)
@@ -235,7 +235,7 @@ namespace Garage_Manager
 				}
 				Debug.Log("Getting upgrade config for R1.");
 				bikername = "SPECTRA";
-				text = PlayerPrefs.GetString("R1_Con");
+				config = PlayerPrefs.GetString("R1_Con");
 				break;
 			default:
 				Debug.LogError("Something is wrong here !!");
@@ -243,31 +243,31 @@ namespace Garage_Manager
 			}
 			// A missing config is stored as "000" so that the Substring calls and later
 			// Remove/Insert calls always find three characters.
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(config))
 			{
-				text = "000";
+				config = "000";
 				if (currentBikeIndex == 0)
 				{
-					PlayerPrefs.SetString("EN_Con", text);
+					PlayerPrefs.SetString("EN_Con", config);
 				}
 				else if (currentBikeIndex == 1)
 				{
-					PlayerPrefs.SetString("SC_Con", text);
+					PlayerPrefs.SetString("SC_Con", config);
 				}
 				else if (currentBikeIndex == 2)
 				{
-					PlayerPrefs.SetString("KT_Con", text);
+					PlayerPrefs.SetString("KT_Con", config);
 				}
 				else if (currentBikeIndex == 3)
 				{
-					PlayerPrefs.SetString("R1_Con", text);
+					PlayerPrefs.SetString("R1_Con", config);
 				}
 			}
 			// The saved config is three digits: handling, brakes, engine. For example, "012" gives
 			// handling 0, brakes 1 and engine 2.
-			currentBikeConfig.currentEngineLevel = int.Parse(text.Substring(2, 1));
-			currentBikeConfig.currentBrakesLevel = int.Parse(text.Substring(1, 1));
-			currentBikeConfig.currentHandlingLevel = int.Parse(text.Substring(0, 1));
+			currentBikeConfig.currentEngineLevel = int.Parse(config.Substring(2, 1));
+			currentBikeConfig.currentBrakesLevel = int.Parse(config.Substring(1, 1));
+			currentBikeConfig.currentHandlingLevel = int.Parse(config.Substring(0, 1));
 			// Each upgrade costs base times (level + 1). For example, Enduro engine level 2 costs
 			// 500 × 3 = 1500.
 			if (currentBikeIndex == 0)
@@ -307,42 +307,42 @@ namespace Garage_Manager
 			{
 				currentBikeConfig.currentEngineLevel++;
 				Debug.Log("Increased Engine level by 1");
-				string text = string.Empty;
+				string config = string.Empty;
 				if (currentBikeIndex == 0)
 				{
-					text = PlayerPrefs.GetString("EN_Con");
+					config = PlayerPrefs.GetString("EN_Con");
 				}
 				else if (currentBikeIndex == 1)
 				{
-					text = PlayerPrefs.GetString("SC_Con");
+					config = PlayerPrefs.GetString("SC_Con");
 				}
 				else if (currentBikeIndex == 2)
 				{
-					text = PlayerPrefs.GetString("KT_Con");
+					config = PlayerPrefs.GetString("KT_Con");
 				}
 				else if (currentBikeIndex == 3)
 				{
-					text = PlayerPrefs.GetString("R1_Con");
+					config = PlayerPrefs.GetString("R1_Con");
 				}
 				// Replaces only the engine digit at position 2. The other levels are kept as
 				// saved.
-				text = text.Remove(2, 1);
-				text = text.Insert(2, currentBikeConfig.currentEngineLevel.ToString());
+				config = config.Remove(2, 1);
+				config = config.Insert(2, currentBikeConfig.currentEngineLevel.ToString());
 				if (currentBikeIndex == 0)
 				{
-					PlayerPrefs.SetString("EN_Con", text);
+					PlayerPrefs.SetString("EN_Con", config);
 				}
 				else if (currentBikeIndex == 1)
 				{
-					PlayerPrefs.SetString("SC_Con", text);
+					PlayerPrefs.SetString("SC_Con", config);
 				}
 				else if (currentBikeIndex == 2)
 				{
-					PlayerPrefs.SetString("KT_Con", text);
+					PlayerPrefs.SetString("KT_Con", config);
 				}
 				else if (currentBikeIndex == 3)
 				{
-					PlayerPrefs.SetString("R1_Con", text);
+					PlayerPrefs.SetString("R1_Con", config);
 				}
 				// Reloads the stats so the upgrade costs are recomputed from the new level.
 				GetCurrentBikeStats();
@@ -355,40 +355,40 @@ namespace Garage_Manager
 			{
 				currentBikeConfig.currentBrakesLevel++;
 				Debug.Log("Increased Brakes level by 1");
-				string text = string.Empty;
+				string config = string.Empty;
 				if (currentBikeIndex == 0)
 				{
-					text = PlayerPrefs.GetString("EN_Con");
+					config = PlayerPrefs.GetString("EN_Con");
 				}
 				else if (currentBikeIndex == 1)
 				{
-					text = PlayerPrefs.GetString("SC_Con");
+					config = PlayerPrefs.GetString("SC_Con");
 				}
 				else if (currentBikeIndex == 2)
 				{
-					text = PlayerPrefs.GetString("KT_Con");
+					config = PlayerPrefs.GetString("KT_Con");
 				}
 				else if (currentBikeIndex == 3)
 				{
-					text = PlayerPrefs.GetString("R1_Con");
+					config = PlayerPrefs.GetString("R1_Con");
 				}
-				text = text.Remove(1, 1);
-				text = text.Insert(1, currentBikeConfig.currentBrakesLevel.ToString());
+				config = config.Remove(1, 1);
+				config = config.Insert(1, currentBikeConfig.currentBrakesLevel.ToString());
 				if (currentBikeIndex == 0)
 				{
-					PlayerPrefs.SetString("EN_Con", text);
+					PlayerPrefs.SetString("EN_Con", config);
 				}
 				else if (currentBikeIndex == 1)
 				{
-					PlayerPrefs.SetString("SC_Con", text);
+					PlayerPrefs.SetString("SC_Con", config);
 				}
 				else if (currentBikeIndex == 2)
 				{
-					PlayerPrefs.SetString("KT_Con", text);
+					PlayerPrefs.SetString("KT_Con", config);
 				}
 				else if (currentBikeIndex == 3)
 				{
-					PlayerPrefs.SetString("R1_Con", text);
+					PlayerPrefs.SetString("R1_Con", config);
 				}
 				GetCurrentBikeStats();
 			}
@@ -400,40 +400,40 @@ namespace Garage_Manager
 			{
 				currentBikeConfig.currentHandlingLevel++;
 				Debug.Log("Increased Handling level by 1");
-				string text = string.Empty;
+				string config = string.Empty;
 				if (currentBikeIndex == 0)
 				{
-					text = PlayerPrefs.GetString("EN_Con");
+					config = PlayerPrefs.GetString("EN_Con");
 				}
 				else if (currentBikeIndex == 1)
 				{
-					text = PlayerPrefs.GetString("SC_Con");
+					config = PlayerPrefs.GetString("SC_Con");
 				}
 				else if (currentBikeIndex == 2)
 				{
-					text = PlayerPrefs.GetString("KT_Con");
+					config = PlayerPrefs.GetString("KT_Con");
 				}
 				else if (currentBikeIndex == 3)
 				{
-					text = PlayerPrefs.GetString("R1_Con");
+					config = PlayerPrefs.GetString("R1_Con");
 				}
-				text = text.Remove(0, 1);
-				text = text.Insert(0, currentBikeConfig.currentHandlingLevel.ToString());
+				config = config.Remove(0, 1);
+				config = config.Insert(0, currentBikeConfig.currentHandlingLevel.ToString());
 				if (currentBikeIndex == 0)
 				{
-					PlayerPrefs.SetString("EN_Con", text);
+					PlayerPrefs.SetString("EN_Con", config);
 				}
 				else if (currentBikeIndex == 1)
 				{
-					PlayerPrefs.SetString("SC_Con", text);
+					PlayerPrefs.SetString("SC_Con", config);
 				}
 				else if (currentBikeIndex == 2)
 				{
-					PlayerPrefs.SetString("KT_Con", text);
+					PlayerPrefs.SetString("KT_Con", config);
 				}
 				else if (currentBikeIndex == 3)
 				{
-					PlayerPrefs.SetString("R1_Con", text);
+					PlayerPrefs.SetString("R1_Con", config);
 				}
 				GetCurrentBikeStats();
 			}
@@ -441,43 +441,43 @@ namespace Garage_Manager
 
 		public void ClearPurchasesForCurrentBike()
 		{
-			string empty = string.Empty;
+			string config = string.Empty;
 			if (currentBikeIndex == 0)
 			{
-				empty = PlayerPrefs.GetString("EN_Con");
+				config = PlayerPrefs.GetString("EN_Con");
 			}
 			else if (currentBikeIndex == 1)
 			{
-				empty = PlayerPrefs.GetString("SC_Con");
+				config = PlayerPrefs.GetString("SC_Con");
 			}
 			else if (currentBikeIndex == 2)
 			{
-				empty = PlayerPrefs.GetString("KT_Con");
+				config = PlayerPrefs.GetString("KT_Con");
 			}
 			else if (currentBikeIndex == 3)
 			{
-				empty = PlayerPrefs.GetString("R1_Con");
+				config = PlayerPrefs.GetString("R1_Con");
 			}
 			// The stored value is replaced with "000" whatever was read.
-			empty = "000";
+			config = "000";
 			if (currentBikeIndex == 0)
 			{
-				PlayerPrefs.SetString("EN_Con", empty);
+				PlayerPrefs.SetString("EN_Con", config);
 				return;
 			}
 			if (currentBikeIndex == 1)
 			{
-				PlayerPrefs.SetString("SC_Con", empty);
+				PlayerPrefs.SetString("SC_Con", config);
 				return;
 			}
 			if (currentBikeIndex == 2)
 			{
-				PlayerPrefs.SetString("KT_Con", empty);
+				PlayerPrefs.SetString("KT_Con", config);
 				return;
 			}
 			if (currentBikeIndex == 3)
 			{
-				PlayerPrefs.SetString("R1_Con", empty);
+				PlayerPrefs.SetString("R1_Con", config);
 			}
 		}
 
@@ -543,7 +543,7 @@ namespace Garage_Manager
 
 		public int baseUpgradeCost_R1 = 1000;
 
-		public Garage_Manager_Bikes.bikesConfig currentBikeConfig;
+		public bikesConfig currentBikeConfig;
 
 		public int currentBikePurchaseCost;
 
