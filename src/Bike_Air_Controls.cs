@@ -51,7 +51,7 @@ public class Bike_Air_Controls : MonoBehaviour {
 		} else if (col.tag == "LG_Col") {
 			// Push along the log's forward plus bike up, signed by direction; at deltaTime 0.02
 			// the scale is 20000.
-			thisRB.AddForce ((col.transform.forward + base.transform.up) * 1000000f * 
+			thisRB.AddForce ((col.transform.forward + transform.up) * 1000000f * 
 				Time.deltaTime * col.GetComponent<logHitter> ().direction, ForceMode.Impulse);
 		
 			StartCoroutine (CrashRiderAfter (0.2f));

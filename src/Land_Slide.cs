@@ -31,13 +31,13 @@ public class Land_Slide : MonoBehaviour
 
         if (timer <= 0 && maxStones > 0)
         {
-            GameObject gameObject = Instantiate(stonePrefab,transform.position,Quaternion.identity);
-            Destroy(gameObject.gameObject,stoneLife);
+            GameObject stone = Instantiate(stonePrefab,transform.position,Quaternion.identity);
+            Destroy(stone,stoneLife);
             // Uniform scale picked between stoneSize.x and stoneSize.y, e.g. (0.5, 2) gives sizes
             // from 0.5 to 2 on all three axes.
             float size = Random.Range(stoneSize.x,stoneSize.y);
             Debug.Log("Spawned stone with scale "+size);
-                gameObject.transform.localScale = new Vector3(size,size,size);
+                stone.transform.localScale = new Vector3(size,size,size);
             maxStones -= 1;
             timer = timeGap;
                         

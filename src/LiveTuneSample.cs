@@ -39,6 +39,6 @@ public class LiveTuneSample : MonoBehaviour
         // Emission is a module handle, so the rate set through this copy still applies to the
         // system.
         var emissionModule = ps.emission;
-        emissionModule.rateOverTime = (ParticleSystem.MinMaxCurve)remoteSettings.particlesRate;
+        emissionModule.rateOverTime = remoteSettings.particlesRate;
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections;
-using Garage_Manager;
 using UnityEngine;
 using UnityEngine.UI;
 
