@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Bike_Checkpoints : MonoBehaviour
+public class Bike_Checkpoints : MonoBehaviour
 {
 
     [Tooltip("If enabled , then when resetting of player is done , the checkpoint's position and rotations are used, instead of player's")]

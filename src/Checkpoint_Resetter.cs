@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Checkpoint_Resetter : MonoBehaviour
+public class Checkpoint_Resetter : MonoBehaviour
 {
     public bool playerInRace;
     public bool seperateCollider;

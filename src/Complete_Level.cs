@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public partial class Complete_Level : MonoBehaviour
+public class Complete_Level : MonoBehaviour
 {
 	public GameObject[] allLevels;
 	public int levelIndex;

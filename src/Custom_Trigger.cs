@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Custom_Trigger : MonoBehaviour
+public class Custom_Trigger : MonoBehaviour
 {
 
    /// <summary>

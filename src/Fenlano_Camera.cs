@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 
-public partial class Fenlano_Camera : MonoBehaviour {
+public class Fenlano_Camera : MonoBehaviour {
 
     public RCC_CarControllerV3 target;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 
-public partial class Menu_Parralex : MonoBehaviour 
+public class Menu_Parralex : MonoBehaviour 
 {
     public Transform lastLayer;
     public Transform midLayer;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 
-public partial class Nitro_Script : MonoBehaviour 
+public class Nitro_Script : MonoBehaviour 
 {
     Vector3 initPos;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class RearLookAt : MonoBehaviour
+public class RearLookAt : MonoBehaviour
 {
     public Transform target;
     public Vector3 position;
